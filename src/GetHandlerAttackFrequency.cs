@@ -1,0 +1,27 @@
+using UnityEngine;
+using HutongGames.PlayMaker;
+
+[ActionCategory("FPS")]
+public class GetHandlerAttackFrequency : HutongGames.PlayMaker.FsmStateAction {
+	
+	public HutongGames.PlayMaker.FsmFloat Result;
+	
+	private BehaviorDamageHandler handler;
+	
+	public override void OnEnter()
+	{
+		// The handler is looked up once per action instance and reused on later entries.
+		if (handler == null)
+		{
+			handler = GamingManager.Instance.GameObjectBehaviorHandlers[Owner];
+		}
+		
+		if (handler != null)
+		{
+			Result.Value = handler.zombie.AttackFrequency;
+		}
+		
+		Finish ();
+	}
+	
+}
