@@ -98,7 +98,7 @@ public abstract class AbstractTulletState : AbstractItemState
 	protected virtual void EquipedNowAfterPurchase () {
 		UIMessage.ShowConform(string.Format(Localization.Get("EquipedNowAfterPurchase"), new object[0]),
 		                      delegate(UIMessage.ConformEnum obj) {
-			if (obj == UIMessage.ConformEnum.Yes) {
+			if (obj == UIMessage.ConformEnum.OK) {
 				EquipCurrent();
 			}
 		}, true);

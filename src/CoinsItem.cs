@@ -38,7 +38,7 @@ public class CoinsItem : MonoBehaviour {
     {
 
                UIMessage.ShowConform(string.Format( Localization.Get("lb-message-purchasecoins"),item.diamondPrice,item.coinsReward),(r)=>{
-                   if(r == UIMessage.ConformEnum.confirmYES){
+                   if(r == UIMessage.ConformEnum.OK){
                        // Diamonds are taken first. Cash is granted only when that deduction
                        // reports success.
                        if (GameController.PlusOrMinusPlayerDiamond(-item.diamondPrice))

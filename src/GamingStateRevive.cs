@@ -29,7 +29,7 @@ public class GamingStateRevive : Prime31.StateKit.SKState<GamingManager> {
         CameraFade.Instance.FadeOut(1, 0, 1, () => {
             vp_TimeUtility.Paused = false;
             _machine.changeState<GamingStatePlaying>();
-            CameraFade.Instance.FadeIn(1, 1, 0);
+            CameraFade.Instance.FadeIn(1, 1, 0, null);
         });
 	}
 

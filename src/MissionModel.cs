@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 
-using x.DataPrefs;
 
 /// <summary>
 /// Progress for one mission, saved under "Missions" with keys built from Key. Targets, rewards and

@@ -1,6 +1,5 @@
 using System.Security.Cryptography;
 using UnityEngine;
-using Pathfinding.Serialization.JsonFx;
 
 public class PlayerDetails
 {

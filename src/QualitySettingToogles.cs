@@ -33,7 +33,7 @@ public class QualitySettingToogles : MonoBehaviour {
 			// The new quality is saved only if the player agrees to quit; declining runs Start
 			// again, which resets the toggles to the saved quality.
 			UIMessage.ShowConform("msg-android-set-quality-restart-game","lb-quit-game",null,(obj)=>{
-				if(obj == UIMessage.ConformEnum.Conform){
+				if(obj == UIMessage.ConformEnum.OK){
 					GameController.Quality = quality;
 					Application.Quit();
 				}else{

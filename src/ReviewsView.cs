@@ -118,7 +118,7 @@ public class ReviewsView : MonoBehaviour {
 	}
 
 	private void OnCallBack(UIMessage.ConformEnum index) {		
-		if (index==UIMessage.ConformEnum.Confirm) {
+		if (index==UIMessage.ConformEnum.OK) {
 			flag = 1;
 			time =string.Empty;
 			Application.OpenURL("http://play.google.com/store/apps/details?id="+BundleIdentifier);

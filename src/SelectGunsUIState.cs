@@ -284,7 +284,7 @@ public class SelectGunsUIState : UIState
 		if(!FirstLaunch && TrialGunManager.Instance.TrialGun.RemainCount > 0 && !TrialGunManager.Instance.TrialGun.IsPurchased){
 			string tipsMessage = string.Format(Localization.Get("msg-chance-to-try-weapon"),Localization.Get(TrialGunManager.Instance.TrialGun.ID));
 			UIMessage.ShowWemonConform(tipsMessage, "lb-show-try", "lb-ignore-try",delegate(UIMessage.ConformEnum obj) {
-				if(obj == UIMessage.ConformEnum.Conform){
+				if(obj == UIMessage.ConformEnum.OK){
 					Flurry.logEvent("Tips: trial",new Dictionary<string, string>{
 						{"User Choose","Show"}
 					});

@@ -88,7 +88,7 @@ public class StaminaManager : MonoBehaviour
             // Time until full: the current point's remaining seconds plus whole periods for the
             // rest. Example: stamina 7 with 300 s left gives 300 + 2*1200 = 2700 s from now.
             DateTime eng = DateTime.Now.AddSeconds(SecondsLeft + Mathf.Clamp(MAX_STAMINA - Stamina - 1, 0, MAX_STAMINA) * STAMINE_RECOVERY_TIME_IN_SECONDS);
-                            NotificationManager.Instance.NotificationMessage(Localization.Get("msg-push-engery-full"), eng);
+                            NotificationManager.Instance.NotificationMessage(Localization.Get("msg-push-engery-full"), eng, false);
 
 			// make sure if this notification only send out once.
 			isSendNotification = true;
@@ -238,7 +238,7 @@ public class StaminaManager : MonoBehaviour
             if (GameController.PlayerDiamond >= STAMINE_DIAMOND_PRICE)
             {
                 UIMessage.ShowConform(message + prefixMsg + string.Format(Localization.Get("msg-purchase-stamine-diamond"), STAMINE_DIAMOND_PRICE), (UIMessage.ConformEnum a ) => {
-                    if (a == UIMessage.ConformEnum.Yes)
+                    if (a == UIMessage.ConformEnum.OK)
                     {
                         // Stamina is filled only if the diamond deduction succeeds.
                         if ( GameController.PlusOrMinusPlayerDiamond( STAMINE_DIAMOND_PRICE * -1 ) )
@@ -251,7 +251,7 @@ public class StaminaManager : MonoBehaviour
             else
             {
                 UIMessage.ShowConform(message + prefixMsg + Localization.Get("msg-purchase-stamine-money"), (UIMessage.ConformEnum a ) => {
-                    if (a == UIMessage.ConformEnum.Yes)
+                    if (a == UIMessage.ConformEnum.OK)
                     {
 						Flurry.logEvent("Click Button", new System.Collections.Generic.Dictionary<string, string>() { { "Button Name", "Buy Stamina" } });
                         if ( IAP.IAPInitialize.Purchase( IAPSKU.RecoverStamina, ( bool b, int errorCode, string result )=> {

@@ -85,7 +85,7 @@ public class TrialGunModel
                 // After 5 seconds a sale offer appears; Yes opens the gun list on this gun and
                 // loads the empty scene half a second later.
                 vp_Timer.In(5,()=> { UIMessage.ShowWemonConform(msg, "lb-sale-info", "Cancel", (r) => {
-                    if (r == UIMessage.ConformEnum.Yes)
+                    if (r == UIMessage.ConformEnum.OK)
                     {
                         UIController.Instance.StateMachine.changeState<SelectGunsUIState>(true).ShowGunByID(TrialGunManager.Instance.TrialGun.ID, false);
                         vp_Timer.In(0.5f, () => { Application.LoadLevelAsync(GameScene.EmptyScene.ToString()); });

@@ -1,5 +1,4 @@
 using UnityEngine;
-using MadLevelManager;
 using System;
 
 /// <summary>

@@ -1,0 +1,5 @@
+public enum GameScene
+{
+	UI,
+	EmptyScene
+}

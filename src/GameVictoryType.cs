@@ -1,0 +1,7 @@
+public enum GameVictoryType
+{
+	KillZombiesCount,
+	TimeLimited,
+	ReachTargetPosition,
+	Infinity
+}

@@ -1,0 +1,8 @@
+namespace IAP
+{
+	public enum IAPStore
+	{
+		Undefined,
+		ChinaTelecom
+	}
+}

@@ -1,0 +1,6 @@
+public enum ICTType
+{
+	Once,
+	Loop,
+	Idle
+}

@@ -1,0 +1,6 @@
+public enum WarningType
+{
+	None,
+	WarningOnLeft,
+	WarningOnRight
+}

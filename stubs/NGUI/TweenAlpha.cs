@@ -1,0 +1,51 @@
+// Stand-in for NGUI's TweenAlpha: tweens the alpha of the widget or panel on (or under) its object.
+using UnityEngine;
+
+public class TweenAlpha : UITweener
+{
+	public float from = 1f;
+	public float to = 1f;
+	UIRect mRect;
+	bool mCached;
+	float mAlpha = 1f;
+
+	public float value
+	{
+		get
+		{
+			if (!mCached) Cache();
+			return mRect != null ? mRect.alpha : mAlpha;
+		}
+		set
+		{
+			if (!mCached) Cache();
+			if (mRect != null) mRect.alpha = value;
+			else mAlpha = value;
+		}
+	}
+
+	void Cache()
+	{
+		mCached = true;
+		mRect = GetComponent<UIRect>();
+		if (mRect == null) mRect = GetComponentInChildren<UIRect>();
+	}
+
+	protected override void OnUpdate(float factor, bool isFinished)
+	{
+		value = Mathf.Lerp(from, to, factor);
+	}
+
+	public static TweenAlpha Begin(GameObject go, float duration, float alpha)
+	{
+		TweenAlpha comp = UITweener.Begin<TweenAlpha>(go, duration);
+		comp.from = comp.value;
+		comp.to = alpha;
+		if (duration <= 0f)
+		{
+			comp.Sample(1f, true);
+			comp.enabled = false;
+		}
+		return comp;
+	}
+}

@@ -1,0 +1,49 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class ProfileTests : GameTest
+{
+	[Fact]
+	public void ProfileIsReadBackFromDiskAfterRestart()
+	{
+		new GameObject("Initialize").AddComponent<Initialize>();
+		GameController.PlusOrMinusPlayerCash(50);
+		GameController.PlusOrMinusPlayerDiamond(-3);
+		GameController.PlusPlayerExp(150);
+		Engine.Broadcast("OnApplicationQuit", null);
+
+		// A restart on the same data: a copy of the folder is read from disk, not from memory.
+		string restarted = NewDataDir();
+		foreach (string file in Directory.GetFiles(DataDir)) File.Copy(file, Path.Combine(restarted, Path.GetFileName(file)));
+		System.Environment.SetEnvironmentVariable("GAME_DATA_DIR", restarted);
+
+		Assert.Equal(GameController.PlayerCash, (uint)(xDataPrefs.Get<ulong>("UserDocument", "PlayerCash", 0UL) >> 8));
+		Assert.Equal(GameController.PlayerDiamond, (uint)(xDataPrefs.Get<ulong>("UserDocument", "PlayerDiamond", 0UL) >> 8));
+		Assert.Equal(GameController.PlayerExp, (uint)(xDataPrefs.Get<ulong>("UserDocument", "PlayerExp", 0UL) >> 8));
+		Assert.Equal(GameController.PlayerLevel, GameController.PlayerExp >= GameController.LevelExp(1) ? 1u : 0u);
+		Assert.Equal("2.0", xDataPrefs.Get<string>("UserDocument", "Version", null));
+	}
+
+	[Fact]
+	public void VersionOneSaveIsMigratedOnce()
+	{
+		string dir = NewDataDir();
+		System.Environment.SetEnvironmentVariable("GAME_DATA_DIR", dir);
+		string v1 = Path.Combine(dir, "xDataPrefs1_UserDocument.json");
+		File.WriteAllText(v1, "{\"PlayerName\":[\"String\",\"Old\"],\"PlayerCash\":[\"UInt64\",\"51201\"]}");
+		File.WriteAllText(Path.Combine(dir, "xDataPrefs1_Items.json"), "{\"Xhp02\":[\"Int32\",\"3\"]}");
+
+		UpgradeFrom1To2.UpgradeToVersion2();
+
+		Assert.Equal("Old", xDataPrefs.Get<string>("UserDocument", "PlayerName", null));
+		Assert.Equal(51201UL, xDataPrefs.Get<ulong>("UserDocument", "PlayerCash", 0UL));
+		Assert.Equal(2561UL, xDataPrefs.Get<ulong>("UserDocument", "PlayerDiamond", 0UL));
+		Assert.Equal(3, xDataPrefs.Get<int>("Items", "Xhp02", 0));
+		Assert.False(xDataPrefs2.IsExists);
+
+		File.WriteAllText(v1, "{\"PlayerName\":[\"String\",\"Again\"]}");
+		UpgradeFrom1To2.UpgradeToVersion2();
+		Assert.Equal("Old", xDataPrefs.Get<string>("UserDocument", "PlayerName", null));
+	}
+}
