@@ -84,6 +84,6 @@ public static class Program
 		object state = UIController.Instance.StateMachine == null ? null : UIController.Instance.StateMachine.currentState;
 		Console.WriteLine("screen: " + (state == null ? "none" : state.GetType().Name));
 		foreach (UILabel label in UnityEngine.Object.FindObjectsOfType<UILabel>())
-			if (label.enabled && !string.IsNullOrEmpty(label.text)) Console.WriteLine(Path(label.gameObject) + ": " + label.text);
+			if (label.enabled && label.alpha > 0f && !string.IsNullOrEmpty(label.text)) Console.WriteLine(Path(label.gameObject) + ": " + label.text);
 	}
 }

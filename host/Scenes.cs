@@ -7,5 +7,46 @@ public static class Scenes
 	{
 		if (name == "UI")
 			Object.Instantiate(Resources.Load<GameObject>("UI/UI"));
+		else if (name == "toturial" || System.Enum.IsDefined(typeof(GameMap), name))
+			PlaceLevel(name == "toturial");
+		// "EmptyScene" holds nothing: loading it clears the level while the kept UI stays.
+	}
+
+	// A level: its GamingManager with the cut-scene events (animated ones play their state for a
+	// second) and the player with its touch input and camera, holding its first gun loaded.
+	static void PlaceLevel(bool tutorial)
+	{
+		GameObject level = new GameObject("Level");
+		level.SetActive(false);
+		GamingManager manager = level.AddComponent<GamingManager>();
+		manager.totorialLevel = tutorial;
+		manager.cutSceneEventStart = CutScene<StartCutSceneEvent>(level, "Start");
+		manager.cutSceneEventVictory = CutScene<VictoryCutSceneEvent>(level, "Victory");
+		manager.cutSceneEventLose = CutScene<LoseCutSceneEvent>(level, "Lose");
+		manager.cutSceneFocusEvent = Child(level, "FocusEvent").AddComponent<CutSceneFocusPositionEvent>();
+		GameObject player = Child(level, "Player");
+		manager.player = player.AddComponent<vp_FPPlayerEventHandler>();
+		player.AddComponent<MobileFPSInput>();
+		Child(player, "FPSCamera").AddComponent<Camera>();
+		GunModel gun = ItemsDataBase.Instance.GetEquipedGuns()[0];
+		manager.player.CurrentWeaponIndex.Set(1);
+		manager.player.CurrentWeaponAmmoCount.Set(gun == null ? 0 : gun.CurrentMaxAmmo);
+		level.SetActive(true);
+	}
+
+	static T CutScene<T>(GameObject level, string eventName) where T : AnimatorCutSceneEvent
+	{
+		GameObject go = Child(level, eventName + "CutScene");
+		go.AddComponent<Animator>();
+		T cutScene = go.AddComponent<T>();
+		cutScene.EventName = eventName;
+		return cutScene;
+	}
+
+	static GameObject Child(GameObject parent, string name)
+	{
+		GameObject go = new GameObject(name);
+		go.transform.parent = parent.transform;
+		return go;
 	}
 }

@@ -84,7 +84,7 @@ public class MainMenuUIState : UIState
         }
         else
         {
-            UIMessage.ShowAlert("msg-infinitymode-locked");
+            UIMessage.ShowAlert("msg-infinitymode-locked", null, false);
         }
         var key = "Click Button";
         var param = new Dictionary<string, string>();

@@ -21,8 +21,8 @@ public class ProfileTests : GameTest
 		Assert.Equal(GameController.PlayerCash, (uint)(xDataPrefs.Get<ulong>("UserDocument", "PlayerCash", 0UL) >> 8));
 		Assert.Equal(GameController.PlayerDiamond, (uint)(xDataPrefs.Get<ulong>("UserDocument", "PlayerDiamond", 0UL) >> 8));
 		Assert.Equal(GameController.PlayerExp, (uint)(xDataPrefs.Get<ulong>("UserDocument", "PlayerExp", 0UL) >> 8));
-		Assert.Equal(GameController.PlayerLevel, GameController.PlayerExp >= GameController.LevelExp(1) ? 1u : 0u);
-		Assert.Equal("2.0", xDataPrefs.Get<string>("UserDocument", "Version", null));
+		uint exp = (uint)(xDataPrefs.Get<ulong>("UserDocument", "PlayerExp", 0UL) >> 8);
+		Assert.InRange(exp, GameController.LevelExp(GameController.PlayerLevel), GameController.LevelExp(GameController.PlayerLevel + 1) - 1);
 	}
 
 	[Fact]

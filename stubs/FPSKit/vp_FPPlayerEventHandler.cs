@@ -15,9 +15,12 @@ public class vp_FPPlayerEventHandler : MonoBehaviour
 	public vp_Attempt AddItem = new vp_Attempt();
 	public vp_Attempt RemoveItem = new vp_Attempt();
 	public vp_Attempt SetWeaponByName = new vp_Attempt();
+	public vp_Attempt SetNextWeapon = new vp_Attempt();
+	public vp_Attempt NextScopeMagnification = new vp_Attempt();
 	public vp_Attempt HaveMultiScopeMagnifications = new vp_Attempt();
 	public vp_Activity Attack = new vp_Activity();
 	public vp_Activity Zoom = new vp_Activity();
+	public vp_Activity Reload = new vp_Activity();
 	public vp_Activity SetWeapon = new vp_Activity();
 
 	public void Register(object target)

@@ -1,5 +1,6 @@
 // Stand-in for NGUI's EventDelegate: a callback, or a method named on a target, kept in lists and run in order.
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 
@@ -35,10 +36,12 @@ public class EventDelegate
 		if (target == null || string.IsNullOrEmpty(methodName)) return false;
 		for (System.Type t = target.GetType(); t != null; t = t.BaseType)
 		{
-			MethodInfo m = t.GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, System.Type.EmptyTypes, null);
+			// A method with parameters gets their defaults, as NGUI passes parameters left unset.
+			MethodInfo m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+				.Where(x => x.Name == methodName).OrderBy(x => x.GetParameters().Length).FirstOrDefault();
 			if (m != null)
 			{
-				m.Invoke(target, null);
+				m.Invoke(target, m.GetParameters().Select(p => p.ParameterType.IsValueType ? System.Activator.CreateInstance(p.ParameterType) : null).ToArray());
 				return true;
 			}
 		}

@@ -1,4 +1,5 @@
-// Stand-in for NGUI's UIToggle: an on/off state, optionally one of a group, flipped by clicks, reported through onChange.
+// Stand-in for NGUI's UIToggle: an on/off state, optionally one of a group, flipped by clicks, shown by its active sprite's alpha,
+// reported through onChange.
 using System.Collections.Generic;
 
 public class UIToggle : UIWidgetContainer
@@ -9,6 +10,7 @@ public class UIToggle : UIWidgetContainer
 	public int group;
 	public bool startsActive;
 	public bool optionCanBeNone;
+	public UIWidget activeSprite;
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 	bool mIsActive = true;
 	bool mStarted;
@@ -59,6 +61,7 @@ public class UIToggle : UIWidgetContainer
 				if (t != this && t.group == group) t.Set(false);
 		}
 		mIsActive = state;
+		if (activeSprite != null) activeSprite.alpha = state ? 1f : 0f;
 		UIToggle before = current;
 		current = this;
 		EventDelegate.Execute(onChange);

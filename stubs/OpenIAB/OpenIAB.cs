@@ -1,4 +1,4 @@
-// Stand-in for OpenIAB's billing service: answers on a later frame through OpenIABEventManager; every purchase fails as unpaid unless a test calls PayNextPurchase (test-only).
+// Stand-in for OpenIAB's billing service: answers through OpenIABEventManager (purchases on a later frame); every purchase fails as unpaid unless a test calls PayNextPurchase (test-only).
 using UnityEngine;
 using System.Collections.Generic;
 using System.Text.Json;

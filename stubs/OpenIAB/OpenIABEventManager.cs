@@ -1,4 +1,5 @@
-// Stand-in for OpenIAB's OpenIABEventManager: the store's answers wait in a queue and are raised as its events in the next Update.
+// Stand-in for OpenIAB's OpenIABEventManager: billing and the inventory answer at once; purchase answers wait in a
+// queue and are raised as its events in the next Update.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -22,9 +23,11 @@ namespace OnePF
 		internal static OpenIABEventManager instance;
 		static readonly Queue<Action> pending = new Queue<Action>();
 
+		// A new manager drops answers meant for one that is gone.
 		void Awake()
 		{
 			instance = this;
+			pending.Clear();
 		}
 
 		void Update()
@@ -37,12 +40,12 @@ namespace OnePF
 
 		internal static void OnBillingSupported()
 		{
-			pending.Enqueue(() => { if (billingSupportedEvent != null) billingSupportedEvent(); });
+			if (billingSupportedEvent != null) billingSupportedEvent();
 		}
 
 		internal static void OnQueryInventorySucceeded(Inventory inventory)
 		{
-			pending.Enqueue(() => { if (queryInventorySucceededEvent != null) queryInventorySucceededEvent(inventory); });
+			if (queryInventorySucceededEvent != null) queryInventorySucceededEvent(inventory);
 		}
 
 		internal static void OnPurchaseSucceeded(Purchase purchase)

@@ -8,11 +8,14 @@ namespace UnityEngine
 	public class AndroidJavaObject
 	{
 		public static readonly List<string> Calls = new List<string>();
+		// The proxies handed to the Java side, which it calls back through AndroidJavaProxy.Invoke.
+		public static readonly List<AndroidJavaProxy> Proxies = new List<AndroidJavaProxy>();
 		string className;
 
 		public AndroidJavaObject(string className, params object[] args)
 		{
 			this.className = className;
+			foreach (object a in args) if (a is AndroidJavaProxy) Proxies.Add((AndroidJavaProxy)a);
 			Record("new", args);
 		}
 

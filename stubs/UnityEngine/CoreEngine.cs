@@ -23,6 +23,8 @@ namespace UnityEngine
 
 		public static void Step()
 		{
+			// Once the game has quit no frame runs, as in Unity.
+			if (Application.isQuitting) return;
 			if (pendingScene != null)
 			{
 				string scene = pendingScene;
@@ -46,6 +48,7 @@ namespace UnityEngine
 				}
 			}
 			foreach (Behaviour b in LiveBehaviours()) if (b.isActiveAndEnabled && !b.destroyed) Call(b, "LateUpdate", null);
+			foreach (Behaviour b in LiveBehaviours()) if (b.isActiveAndEnabled && !b.destroyed) Call(b, "OnGUI", null);
 			foreach (var d in delayedDestroys.Where(d => d.Key <= Time.time).ToArray())
 			{
 				delayedDestroys.Remove(d);
@@ -79,6 +82,7 @@ namespace UnityEngine
 			delayedDestroys.Clear();
 			pendingScene = null;
 			Time.Reset();
+			Application.isQuitting = false;
 			PlayerPrefs.loadedPath = null;
 			Resources.cache.Clear();
 			Input.keysUp.Clear();
@@ -117,7 +121,6 @@ namespace UnityEngine
 
 		internal static void ActivationChanged(GameObject go, bool active)
 		{
-			if (!go.activeSelf) return;
 			foreach (Component c in go.components.ToArray())
 			{
 				Behaviour b = c as Behaviour;
@@ -126,7 +129,7 @@ namespace UnityEngine
 				else if (b.enabled && b.awoken) Call(b, active ? "OnEnable" : "OnDisable", null);
 				if (!active && b is MonoBehaviour) ((MonoBehaviour)b).coroutines.Clear();
 			}
-			foreach (Transform child in go.transform) ActivationChanged(child.gameObject, active);
+			foreach (Transform child in go.transform) if (child.gameObject.activeSelf) ActivationChanged(child.gameObject, active);
 		}
 
 		// Makes a prefab's copy live: every object joins the scene and its behaviours wake.

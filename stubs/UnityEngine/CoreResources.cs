@@ -28,10 +28,13 @@ namespace UnityEngine
 		public static Object Load(string path, Type type)
 		{
 			string file = Path.Combine(Folder, path);
-			if (File.Exists(file + ".json")) return Prefab(file + ".json");
+			// A component type asked of a prefab (or of missing art) is that component on its root.
+			bool component = typeof(Component).IsAssignableFrom(type);
+			if (File.Exists(file + ".json")) return component ? ((GameObject)Prefab(file + ".json")).GetComponent(type) : Prefab(file + ".json");
 			if (File.Exists(file + ".txt")) return new TextAsset { name = Path.GetFileName(path), text = File.ReadAllText(file + ".txt") };
 			// Missing art: a blank placeholder of the asked type.
 			if (type == typeof(Object) || type == typeof(GameObject)) return new GameObject(Path.GetFileName(path), false);
+			if (component && !type.IsAbstract) { GameObject go = new GameObject(Path.GetFileName(path), false); return go.GetComponent(type) ?? go.AddComponent(type); }
 			if (type.IsAbstract || type.GetConstructor(Type.EmptyTypes) == null) return null;
 			Object placeholder = (Object)Activator.CreateInstance(type);
 			placeholder.name = Path.GetFileName(path);
@@ -59,6 +62,7 @@ namespace UnityEngine
 	internal static class Prefabs
 	{
 		static Dictionary<string, Type> types;
+		static readonly JsonDocumentOptions Options = new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true };
 
 		// Instantiate: copies an object with its children and components; references inside the copy point
 		// at the copy, as Unity's do.
@@ -133,7 +137,7 @@ namespace UnityEngine
 			}
 			if (v.GetType().Namespace == null || !v.GetType().Namespace.StartsWith("System"))
 			{
-				object copy = Activator.CreateInstance(v.GetType(), true);
+				object copy = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(v.GetType());
 				foreach (FieldInfo f in Fields(v.GetType())) f.SetValue(copy, CopyValue(f.GetValue(v), map, depth + 1));
 				return copy;
 			}
@@ -160,7 +164,7 @@ namespace UnityEngine
 		// A prefab from JSON: {"name":..,"active":..,"tag":..,"components":{"Type":{"field":value}},"children":[..]}.
 		internal static GameObject FromJson(string json)
 		{
-			using (JsonDocument doc = JsonDocument.Parse(json, new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true }))
+			using (JsonDocument doc = JsonDocument.Parse(json, Options))
 			{
 				List<KeyValuePair<Component, JsonElement>> pending = new List<KeyValuePair<Component, JsonElement>>();
 				GameObject root = Build(doc.RootElement, pending);
@@ -174,6 +178,10 @@ namespace UnityEngine
 		static GameObject Build(JsonElement e, List<KeyValuePair<Component, JsonElement>> pending)
 		{
 			JsonElement v;
+			// A part kept in a file of its own: {"prefab":"UI/Parts/MainMenu"}; its paths start at the outer root.
+			if (e.TryGetProperty("prefab", out v))
+				using (JsonDocument part = JsonDocument.Parse(File.ReadAllText(Path.Combine(Resources.Folder, v.GetString() + ".json")), Options))
+					return Build(part.RootElement.Clone(), pending);
 			GameObject go = new GameObject(e.TryGetProperty("name", out v) ? v.GetString() : "GameObject", false);
 			if (e.TryGetProperty("active", out v)) go.activeSelfFlag = v.GetBoolean();
 			if (e.TryGetProperty("tag", out v)) go.tag = v.GetString();

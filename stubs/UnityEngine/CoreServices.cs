@@ -90,7 +90,7 @@ namespace UnityEngine
 				return dir;
 			}
 		}
-		public static bool isQuitting { get; private set; }
+		public static bool isQuitting { get; internal set; }
 
 		public static void LoadLevel(string name) { Engine.RequestScene(name, null); }
 		public static AsyncOperation LoadLevelAsync(string name)

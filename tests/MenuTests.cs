@@ -1,0 +1,186 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Lanbenex;
+using UnityEngine;
+using Xunit;
+
+public class MenuTests : GameTest
+{
+	public MenuTests()
+	{
+		Environment.SetEnvironmentVariable("GAME_DATA_DIR", NewDataDir());
+		GameController.ShowToturial = false;
+	}
+
+	// The start as the host does it: Initialize loads the scene "UI", whose content is the UI prefab.
+	static void Boot()
+	{
+		Engine.SceneLoader = scene => { if (scene == "UI") UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UI/UI")); };
+		new GameObject("Initialize").AddComponent<Initialize>();
+		Engine.Run(1f);
+	}
+
+	static Transform Find(string path) { return UIController.Instance.transform.Find(path); }
+	static string Text(string path) { return Find(path).GetComponent<UILabel>().text; }
+	static MonoState<UIController> State { get { return UIController.Instance.StateMachine.currentState; } }
+
+	static void Tap(string path)
+	{
+		UICamera.Tap(Find(path).gameObject);
+		Engine.Run(1f);
+	}
+
+	[Fact]
+	public void StartLogsTheSessionSkipsLoginAndShowsTheMainMenuWithThePlayerBar()
+	{
+		TextWriter stdout = Console.Out;
+		StringWriter log = new StringWriter();
+		Console.SetOut(log);
+		try { Boot(); } finally { Console.SetOut(stdout); }
+		Assert.Contains("[Flurry] Start Session", log.ToString());
+		Assert.IsType<MainMenuUIState>(State);
+		Assert.IsType<LoginUIState>(State.previousState);
+		Assert.False(Find("Login").gameObject.activeSelf);
+		Assert.Equal(GameController.PlayerCash.ToString("N0"), Text("PlayerBar/Coins"));
+		Assert.Equal(GameController.PlayerDiamond.ToString("N0"), Text("PlayerBar/Diamonds"));
+		Assert.Equal(GameController.PlayerLevel.ToString(), Text("PlayerBar/Level"));
+	}
+
+	[Fact]
+	public void TutorialTurnedOffInTheSettingsIsSavedAndStillOffAfterARestart()
+	{
+		GameController.ShowToturial = true;
+		Boot();
+		Tap("MainMenu/Settings");
+		Tap("Settings/Tutorial");
+		Tap("Settings/Close");
+		Assert.False(GameController.ShowToturial || Find("Settings").gameObject.activeSelf);
+		Engine.Broadcast("OnApplicationQuit", null);
+
+		string restarted = NewDataDir();
+		foreach (string file in Directory.GetFiles(Environment.GetEnvironmentVariable("GAME_DATA_DIR"))) File.Copy(file, Path.Combine(restarted, Path.GetFileName(file)));
+		Environment.SetEnvironmentVariable("GAME_DATA_DIR", restarted);
+		Assert.False(xDataPrefs.Get<bool>("UserDocument", "ShowToturial", true));
+		Engine.Reset();
+		Boot();
+		Tap("MainMenu/Settings");
+		Assert.True(Find("Settings/Tutorial").GetComponent<UIToggle>().value);
+		Assert.True(Find("Settings/Tutorial/Off").gameObject.activeSelf && !Find("Settings/Tutorial/On").gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void SinglePlayerListsTheChapterOpensTheUnlockedBriefingAndGoesOnToTheGuns()
+	{
+		Boot();
+		Tap("MainMenu/SinglePlayer");
+		Assert.IsType<MapUIState>(State);
+		GameMapModel[] maps = GameMapDataBase.Instance.chapterMaps["Chapter1"].OrderBy(m => m.UnLockIndex).ToArray();
+		Func<GameMapModel, string> item = m => string.Format("Map/NormalMode/Chapter1/Table/{0:d3}", m.UnLockIndex);
+		Assert.Equal(maps.Select(m => Localization.Get(m.ID)), maps.Select(m => Text(item(m) + "/Name")));
+		Assert.Equal(maps.Select((m, i) => i == 0 ? 1f : 0f), maps.Select(m => Find(item(m) + "/Open").GetComponent<UILabel>().alpha));
+
+		Tap(item(maps[1]));
+		Assert.IsType<MapUIState>(State);
+		Tap(item(maps[0]));
+		Assert.IsType<MissionUIState>(State);
+		Assert.Equal(Localization.Get(maps[0].ID), Text("Mission/Info/Name"));
+		Assert.Equal(maps[0].VictoryDescription, Text("Mission/Info/Victory"));
+		Assert.Equal(maps[0].LoseDescription, Text("Mission/Info/Lose"));
+		Assert.Equal(maps[0].Reward.ToString(), Text("Mission/Info/Reward"));
+		Tap("Mission/Back");
+		Assert.IsType<MapUIState>(State);
+		Assert.False(Find("Mission").gameObject.activeSelf);
+
+		Tap(item(maps[0]));
+		Tap("Mission/Continue");
+		Assert.IsType<SelectGunsUIState>(State);
+		Assert.False(Find("Map").gameObject.activeSelf || Find("Mission").gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void InfinityWhileLockedAlertsItsTextAndOkClosesIt()
+	{
+		GameController.InfinityModeUnlocked = false;
+		Boot();
+		Tap("MainMenu/Infinity");
+		Assert.IsType<MainMenuUIState>(State);
+		Assert.Equal(Localization.Get("msg-infinitymode-locked"), Text("Message/Alert/Label"));
+		Tap("Message/Alert/OK");
+		Assert.False(Find("Message/Alert").gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void MuteSilencesSoundAndMusicAndIsShownOnTheNextVisit()
+	{
+		Boot();
+		Assert.Equal(0f, Find("MainMenu/Mute/Muted").GetComponent<UILabel>().alpha);
+		Tap("MainMenu/Mute");
+		Assert.Equal(0f, NGUITools.soundVolume);
+		Assert.Equal(0f, GameObject.Find("BGM Source").GetComponent<AudioSource>().volume);
+		Engine.Reset();
+		Boot();
+		Assert.True(Find("MainMenu/Mute").GetComponent<UIToggle>().value);
+		Assert.Equal(1f, Find("MainMenu/Mute/Muted").GetComponent<UILabel>().alpha);
+		Assert.Equal(0f, GameObject.Find("BGM Source").GetComponent<AudioSource>().volume);
+	}
+
+	class Counted : MonoState<object>
+	{
+		public int begins;
+		public override void begin() { base.begin(); begins++; }
+		public override void update(float deltaTime) { }
+	}
+	class First : Counted { }
+	class Second : Counted { }
+	class Third : Counted { }
+
+	[Fact]
+	public void StateMachineKeepsAnUnendedPreviousStateAndEndsItOnTheNextFullChange()
+	{
+		GameObject go = new GameObject("States");
+		First a = go.AddComponent<First>();
+		Second b = go.AddComponent<Second>();
+		Third c = go.AddComponent<Third>();
+		MonoStateMachine<object> machine = new MonoStateMachine<object>(null, a);
+		machine.addState(b);
+		machine.addState(c);
+		Assert.Same(a, machine.changeState<First>());
+		Assert.Equal(1, a.begins);
+
+		machine.changeState<Second>(false);
+		Assert.True(a.isActived && b.isActived);
+		Assert.Same(a, b.previousState);
+		Assert.Same(a, machine.changeToPreviousState());
+		Assert.True(a.begins == 1 && !b.isActived);
+
+		machine.changeState<Second>(false);
+		machine.changeState<Third>();
+		Assert.Equal(new object[] { c }, machine.activedState);
+		Assert.Throws<KeyNotFoundException>(() => machine.changeState<Counted>());
+	}
+
+	[Fact]
+	public void MessagesWaitInTheirQueueAndShowOneAtATime()
+	{
+		Boot();
+		List<string> closed = new List<string>();
+		UIMessage.ShowAlert("first", () => closed.Add("first"));
+		UIMessage.ShowAlert("second", () => closed.Add("second"));
+		UIMessage.ShowDropDownMessage("drop 1");
+		UIMessage.ShowDropDownMessage("drop 2");
+		Engine.Run(1f);
+		Assert.Equal("first", Text("Message/Alert/Label"));
+		Assert.Equal("drop 1", Text("Message/DropDown/Label"));
+
+		Tap("Message/Alert/OK");
+		Assert.Equal("second", Text("Message/Alert/Label"));
+		Assert.Equal(new[] { "first" }, closed);
+		Engine.Run(1.5f);
+		Assert.Equal("drop 2", Text("Message/DropDown/Label"));
+		Tap("Message/Alert/OK");
+		Assert.Equal(new[] { "first", "second" }, closed);
+		Assert.False(Find("Message/Alert").gameObject.activeSelf);
+	}
+}
