@@ -1,11 +1,13 @@
 using UnityEngine;
 
 /// <summary>
-/// Sends the enemy waves along the car path. (Build skeleton; filled in by its own issue.)
+/// On a car map the enemy waves follow the car: each point it reaches (CarStartNextWave) starts
+/// the next wave, and GamingManager starts none by time.
 /// </summary>
 public class CarWaveManager : MonoBehaviour
 {
 	public void StartNextEnemyWave()
 	{
+		GamingManager.Instance.StartNextEnemyWave();
 	}
 }
