@@ -242,7 +242,7 @@ namespace IAP
 
                 fakeIAP.Execute(fakeRestore);
             };
-            Debug.Log("Restore do noting on this platform.");
+            iab();
 
             return true;
         }        
@@ -351,7 +351,7 @@ namespace IAP
             OpenIABEventManager.restoreSucceededEvent += restoreSucceededEvent;
         }
 
-        void OnDestory()
+        void OnDestroy()
         {
             OpenIABEventManager.billingSupportedEvent -= billingSupportedEvent;
             OpenIABEventManager.billingNotSupportedEvent -= billingNotSupportedEvent;
@@ -655,13 +655,14 @@ namespace IAP
                 {
                     action();
                 }
+                action = null;
 
                 enabled = false;
             }
 
             public void Execute(Action fakeAction)
             {
-                this.action = fakeAction;
+                this.action += fakeAction;
                 this.start = Time.realtimeSinceStartup;
                 enabled = true;
             }

@@ -3,7 +3,7 @@ using UnityEngine;
 namespace IAP
 {
 	/// <summary>
-	/// One product button. (Build skeleton; filled in by its own issue.)
+	/// One product button: its SKU, the product's info once the store is queried, and the purchase.
 	/// </summary>
 	public class IAPItemBase : MonoBehaviour
 	{
@@ -17,7 +17,7 @@ namespace IAP
 
 		protected bool Purchase()
 		{
-			return false;
+			return IAPInitialize.Purchase(SKU);
 		}
 	}
 }

@@ -3,7 +3,7 @@ using UnityEngine;
 namespace IAP
 {
 	/// <summary>
-	/// The restore button. (Build skeleton; filled in by its own issue.)
+	/// The restore button.
 	/// </summary>
 	public class IAPRestoreBase : MonoBehaviour
 	{
@@ -13,7 +13,7 @@ namespace IAP
 
 		protected bool Restore()
 		{
-			return false;
+			return IAPInitialize.Restore();
 		}
 	}
 }
