@@ -113,7 +113,7 @@ public class ReviewsView : MonoBehaviour {
 	}
 
 	private bool showAlert() {
-		UIMessage.ShowConform("RateThisGame",OnCallBack);
+		UIMessage.ShowConform("RateThisGame",OnCallBack,false);
 		return true;
 	}
 
@@ -124,7 +124,7 @@ public class ReviewsView : MonoBehaviour {
 			Application.OpenURL("http://play.google.com/store/apps/details?id="+BundleIdentifier);
 			UIMessage.ShowAlert("ThanksForRate",()=>{
 				if (_onComplete!=null) _onComplete();
-			});
+			},false);
 		} else {
 			if (index==UIMessage.ConformEnum.Cancel) {
 				flag = OneOff?1:0;

@@ -221,7 +221,7 @@ public class StaminaManager : MonoBehaviour
 
         if (Stamina == MAX_STAMINA)
         {
-            UIMessage.ShowAlert("msg-stamina-full", null);
+            UIMessage.ShowAlert("msg-stamina-full", null, false);
         }
         else
         {

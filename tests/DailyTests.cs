@@ -1,0 +1,314 @@
+using System;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+public class DailyTests : GameTest
+{
+	static readonly DateTime Day = new DateTime(2024, 5, 10, 18, 30, 0, DateTimeKind.Utc);
+
+	// A time server on a free local port: every request gets Now in its Date header.
+	sealed class TimeServer : IDisposable
+	{
+		readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+		public DateTime Now;
+
+		public TimeServer(DateTime now)
+		{
+			Now = now;
+			listener.Start();
+			Environment.SetEnvironmentVariable("GAME_TIME_URL", "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/");
+			new Thread(() =>
+			{
+				try
+				{
+					while (true)
+						using (TcpClient client = listener.AcceptTcpClient())
+						using (NetworkStream stream = client.GetStream())
+						{
+							stream.Read(new byte[4096], 0, 4096);
+							byte[] reply = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nDate: " + Now.ToString("r") + "\r\nContent-Length: 0\r\nConnection: close\r\n\r\n");
+							stream.Write(reply, 0, reply.Length);
+						}
+				}
+				catch (Exception) { }
+			}) { IsBackground = true }.Start();
+		}
+
+		public void Dispose()
+		{
+			listener.Stop();
+			Environment.SetEnvironmentVariable("GAME_TIME_URL", null);
+			NetworkTime.Run();
+		}
+	}
+
+	static void NewData()
+	{
+		// GameController reads its saves once a run: in the shared folder, as the other tests expect.
+		int quality = GameController.Quality;
+		Environment.SetEnvironmentVariable("GAME_DATA_DIR", NewDataDir());
+	}
+
+	static void StartGame(bool newData = true)
+	{
+		if (newData) NewData();
+		Engine.SceneLoader = Scenes.Load;
+		new GameObject("Initialize").AddComponent<Initialize>();
+		Engine.Run(1f);
+	}
+
+	static GameObject Find(string path)
+	{
+		return UIController.Instance.transform.Find(path).gameObject;
+	}
+
+	static string Text(string path)
+	{
+		return Find(path).GetComponent<UILabel>().text;
+	}
+
+	static string Log(Action action)
+	{
+		System.IO.TextWriter stdout = Console.Out;
+		System.IO.StringWriter log = new System.IO.StringWriter();
+		Console.SetOut(log);
+		try { action(); } finally { Console.SetOut(stdout); }
+		return log.ToString();
+	}
+
+	static void NewReviews(bool oneOff)
+	{
+		GameObject go = new GameObject("Reviews");
+		go.SetActive(false);
+		ReviewsView view = go.AddComponent<ReviewsView>();
+		view.Min = 3;
+		view.Count = 5;
+		view.Days = 3;
+		view.BundleIdentifier = "com.example.game";
+		view.OneOff = oneOff;
+		go.SetActive(true);
+	}
+
+	static string Calls(string method)
+	{
+		return string.Join("\n", AndroidJavaObject.Calls.Where(c => c.Contains(method)));
+	}
+
+	[Fact]
+	public void DailyPanelsGiveTheDaysRewardOncePerNetworkDay()
+	{
+		const string panel = "Daily/";
+		using (TimeServer server = new TimeServer(Day))
+		{
+			StartGame();
+			Assert.True(Find("Daily").activeInHierarchy);
+			uint cash = GameController.PlayerCash;
+			UICamera.Tap(Find(panel + "Rewards/btnReceive"));
+			Assert.True(GameController.PlayerCash == cash + 100 && xDataPrefs.Get<int>("DailyRewards", "ReceiveDays") == 1);
+			Assert.Equal(0, xDataPrefs.Get<int>("DailyChallenge", "ReceiveDays"));
+			UICamera.Tap(Find(panel + "btnReceive"));
+			Engine.Step();
+			Assert.Equal(cash + 200, GameController.PlayerCash);
+			Assert.True(Find(panel + "Days/Day1/SpriteReceived").activeSelf && !Find(panel + "Days/Day2/SpriteReceived").activeSelf);
+			Assert.Equal(Localization.Get("DC-btnAlreadyReceived"), Text(panel + "btnReceive/Label"));
+			Assert.Contains("05:29:5", Text(panel + "labRemainTime"));
+			Engine.Run(1f);
+			Assert.False(Find("Daily").activeSelf);
+
+			// The next day, past day six: day seven gives diamonds and its item.
+			server.Now = Day.AddDays(1);
+			NetworkTime.Run();
+			xDataPrefs.Set("DailyChallenge", "ReceiveDays", 6);
+			uint diamonds = GameController.PlayerDiamond;
+			ItemModel item = ItemsDataBase.Instance.GetItem("Xhp07");
+			int stock = item.ItemsStock;
+			NGUITools.SetActive(Find("Daily"), true);
+			UICamera.Tap(Find(panel + "btnReceive"));
+			Assert.True(GameController.PlayerDiamond == diamonds + 10 && item.ItemsStock == stock + 1);
+			Assert.True(Find(panel + "Days/Day7/SpriteReceived").activeSelf);
+		}
+
+		// Without network time the button asks for a connection and a claim does nothing.
+		Find("Daily").SetActive(false);
+		Find("Daily").SetActive(true);
+		Assert.Equal(Localization.Get("DC-btnNeedNetworkConnection"), Text(panel + "btnReceive/Label"));
+		Find("Daily").GetComponent<DailyChallenge>().OnReceive();
+		Assert.Equal(7, xDataPrefs.Get<int>("DailyChallenge", "ReceiveDays"));
+	}
+
+	[Theory]
+	[InlineData(1, 3, 3)]
+	[InlineData(2, 3, 0)]
+	[InlineData(1, 7, 0)]
+	public void StreakBreaksAfterTwoDaysAwayAndRestartsAfterSeven(int daysAway, int days, int daysAfter)
+	{
+		using (new TimeServer(Day))
+		{
+			NewData();
+			foreach (string key in new[] { "ReceiveTime", "TodayTime" }) xDataPrefs.Set("DailyChallenge", key, Day.AddDays(-daysAway));
+			foreach (string key in new[] { "ReceiveDays", "TodayCount" }) xDataPrefs.Set("DailyChallenge", key, days);
+			StartGame(false);
+			Assert.Equal(daysAfter, xDataPrefs.Get<int>("DailyChallenge", "ReceiveDays"));
+		}
+	}
+
+	[Fact]
+	public void StaminaIsSpentRecoveredWhileAwayAndRefilledWithDiamonds()
+	{
+		using (new TimeServer(Day))
+		{
+			StartGame();
+			StaminaManager stamina = StaminaManager.Instance;
+			Assert.True(stamina.UseStamina(3) && stamina.Stamina == 7);
+			AndroidJavaObject.Calls.Clear();
+			Engine.Broadcast("OnApplicationPause", true);
+			Assert.Contains(Localization.Get("msg-push-engery-full"), Calls("showNotification"));
+			Assert.Contains(Localization.Get("msg-notification-daily-challenge"), Calls("showNotification"));
+
+			// Away for 45 minutes: two points back and 5 minutes into the next.
+			xDataPrefs.Set("UserDocument", "StaminaStartRecoveryTime", DateTime.UtcNow.AddMinutes(-45).Ticks);
+			Engine.Broadcast("OnApplicationPause", false);
+			Assert.NotEmpty(Calls("clearAllNotifications"));
+			Assert.Equal(9, stamina.Stamina);
+			Assert.InRange(stamina.SecondsLeft, 899f, 900f);
+
+			GameController.PlusOrMinusPlayerDiamond(StaminaManager.STAMINE_DIAMOND_PRICE);
+			uint diamonds = GameController.PlayerDiamond;
+			stamina.ShowPurchaseStamina(null);
+			UIMessage.Instance.OnConform();
+			Assert.True(stamina.Stamina == 10 && GameController.PlayerDiamond == diamonds - 180);
+		}
+	}
+
+	[Theory]
+	[InlineData(4, 3000, 6, 600)]
+	[InlineData(8, 36000, 10, 1200)]
+	public void StaminaGainsAPointEveryTwentyMinutesUpToFull(int before, int secondsAway, int after, int secondsLeft)
+	{
+		NewData();
+		xDataPrefs.Set("UserDocument", "Stamina", before);
+		xDataPrefs.Set("UserDocument", "StaminaStartRecoveryTime", DateTime.UtcNow.AddSeconds(-secondsAway).Ticks);
+		StaminaManager stamina = StaminaManager.Instance;
+		Assert.Equal(after, stamina.Stamina);
+		Assert.InRange(stamina.SecondsLeft, secondsLeft - 1, secondsLeft);
+		stamina.StaminaStartingRecoveryTime = DateTime.UtcNow.AddSeconds(-1200);
+		Engine.Step();
+		Assert.Equal(Math.Min(after + 1, 10), stamina.Stamina);
+	}
+
+	[Fact]
+	public void AndroidNotificationsGoAsEpochMillisecondsWithIdsThatRestartOnClear()
+	{
+		NotifactionAndroid device = new NotifactionAndroid();
+		device.CleanNotification();
+		AndroidJavaObject.Calls.Clear();
+		device.NotificationMessage("a", new DateTime(1970, 1, 1, 0, 0, 1, DateTimeKind.Utc), false);
+		device.NotificationMessage("b", new DateTime(2024, 5, 10, 0, 0, 0, DateTimeKind.Utc), true);
+		Assert.EndsWith("showNotification(0, a, 1000)", AndroidJavaObject.Calls[0]);
+		Assert.EndsWith("showNotification(1, b, 1715299200000)", AndroidJavaObject.Calls[1]);
+		Assert.Equal(2, PlayerPrefs.GetInt("NotificationID", 0));
+		device.CleanNotification();
+		Assert.Equal(0, PlayerPrefs.GetInt("NotificationID", 5));
+	}
+
+	[Fact]
+	public void SettingsControlsChangeAndKeepTheirValues()
+	{
+		StartGame();
+		UICamera.Tap(Find("MainMenu/Settings"));
+		Engine.Run(1f);
+		UICamera.Tap(Find("Settings/Quality"));
+		Engine.Step();
+		Assert.Equal(2, GameController.Quality);
+		UICamera.Tap(Find("Settings/QualityToggles/Low"));
+		Assert.Equal(Localization.Get("msg-android-set-quality-restart-game"), UIMessage.Instance.ConformLabel.text);
+		UIMessage.Instance.OnCancel();
+		Engine.Run(1f);
+		Assert.True(GameController.Quality == 2 && !Find("Settings/QualityToggles/Low").GetComponent<UIToggle>().value);
+
+		bool tutorial = GameController.ShowToturial, everyplay = GameController.EnableEveryplay;
+		float aim = GameController.AimSensitivity;
+		string name = GameController.PlayerName;
+		Find("Settings/Aim").GetComponent<UISlider>().value = 0.75f;
+		UICamera.Tap(Find("Settings/Tutorial"));
+		UICamera.Tap(Find("Settings/Everyplay"));
+		Find("Settings/Name").GetComponent<UIInput>().value = "Ann";
+		Find("Settings/Name").GetComponent<UIInput>().value = "";
+		UICamera.Tap(Find("Settings/Picture"));
+		Assert.Equal(0.25f, xDataPrefs.Get<float>("UserDocument", "AimSensitivity"), 3);
+		Assert.True(GameController.ShowToturial == !tutorial && xDataPrefs.Get<bool>("UserDocument", "ShowToturial", tutorial) == !tutorial);
+		Assert.Equal(everyplay, GameController.EnableEveryplay);
+		Assert.Equal("Ann", xDataPrefs.Get<string>("UserDocument", "PlayerName"));
+		Assert.True(PlayerDetails.ImageIdx == 2 && Find("Settings/Picture/Default").GetComponent<UISprite>().enabled);
+
+		// OK takes the new quality and quits; no frame runs after that.
+		UICamera.Tap(Find("Settings/QualityToggles/Medium"));
+		UIMessage.Instance.OnConform();
+		Engine.Run(1f);
+		Assert.True(Application.isQuitting && xDataPrefs.Get<int>("UserDocument", "Quality") == 1);
+		// The settings are static: the other tests get them back as they were.
+		GameController.ShowToturial = tutorial;
+		GameController.AimSensitivity = aim;
+		GameController.PlayerName = name;
+	}
+
+	[Fact]
+	public void SocialButtonsSignInAndOpenTheirViewsAndALevelUpReportsTheScore()
+	{
+		StartGame();
+		UICamera.Tap(Find("MainMenu/Settings"));
+		Engine.Run(1f);
+		int exp = (int)(GameController.LevelExp(GameController.PlayerLevel + 1) - GameController.PlayerExp);
+		string log = Log(() =>
+		{
+			UICamera.Tap(Find("Settings/Leaderboard"));
+			UICamera.Tap(Find("Settings/Achievements"));
+			GameController.PlusPlayerExp(exp);
+		});
+		Assert.True(Social.localUser.authenticated);
+		Assert.Contains("[Social] ShowLeaderboardUI", log);
+		Assert.Contains("[Social] ShowAchievementsUI", log);
+		Assert.Equal(new System.Collections.Generic.KeyValuePair<string, long>("YOUR_LEADERBOARD_ID", GameController.PlayerLevel), Social.Scores.Last());
+		GameController.PlusPlayerExp(-exp);
+	}
+
+	[Fact]
+	public void RatePromptAsksOnTheConfiguredRunAndRatingEndsIt()
+	{
+		StartGame();
+		NewReviews(false);
+		Reviews.Run();
+		Reviews.Run();
+		Assert.False(UIMessage.Instance.Conform.activeSelf);
+		Reviews.Run();
+		Assert.Equal(Localization.Get("RateThisGame"), UIMessage.Instance.ConformLabel.text);
+		Assert.Contains("OpenURL http://play.google.com/store/apps/details?id=com.example.game", Log(UIMessage.Instance.OnConform));
+		Engine.Run(1f);
+		for (int i = 0; i < 10; i++) Reviews.Run();
+		Assert.False(UIMessage.Instance.Conform.activeSelf);
+	}
+
+	[Fact]
+	public void RatePromptLaterAsksAfterTheSetDaysAndAOneOffCancelNeverAgain()
+	{
+		StartGame();
+		NewReviews(true);
+		xDataPrefs.Set("Reviews", "flag", -1);
+		xDataPrefs.Set("Reviews", "time", DateTime.Now.AddDays(-2).ToString());
+		Reviews.Run();
+		Assert.False(UIMessage.Instance.Conform.activeSelf);
+		xDataPrefs.Set("Reviews", "time", DateTime.Now.AddDays(-3).ToString());
+		Reviews.Run();
+		Assert.True(UIMessage.Instance.Conform.activeSelf);
+		UIMessage.Instance.OnCancel();
+		Engine.Run(1f);
+		for (int i = 0; i < 10; i++) Reviews.Run();
+		Assert.False(UIMessage.Instance.Conform.activeSelf);
+		Assert.Equal(1, xDataPrefs.Get<int>("Reviews", "flag"));
+	}
+}
