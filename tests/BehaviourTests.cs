@@ -209,7 +209,7 @@ public class BehaviourTests : GameTest
 		Engine.SceneLoader = Scenes.Load;
 		UIController ui = UIController.Instance;
 		Engine.Step();
-		GameController.CurrentPlayingGameMap = GameMapDataBase.Instance.chapterMaps.Values.SelectMany(l => l).First(m => m.ID == "Map01");
+		GameController.CurrentPlayingGameMap = AllMaps().Find(m => m.ID == "Map01");
 		Application.LoadLevel("Map01");
 		Engine.Step();
 		if (play) Engine.Run(4f);

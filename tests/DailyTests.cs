@@ -9,6 +9,11 @@ using Xunit;
 
 public class DailyTests : GameTest
 {
+	public DailyTests()
+	{
+		NewSave();
+	}
+
 	static readonly DateTime Day = new DateTime(2024, 5, 10, 18, 30, 0, DateTimeKind.Utc);
 
 	// A time server on a free local port: every request gets Now in its Date header.
@@ -47,40 +52,6 @@ public class DailyTests : GameTest
 		}
 	}
 
-	static void NewData()
-	{
-		// GameController reads its saves once a run: in the shared folder, as the other tests expect.
-		int quality = GameController.Quality;
-		Environment.SetEnvironmentVariable("GAME_DATA_DIR", NewDataDir());
-	}
-
-	static void StartGame(bool newData = true)
-	{
-		if (newData) NewData();
-		Engine.SceneLoader = Scenes.Load;
-		new GameObject("Initialize").AddComponent<Initialize>();
-		Engine.Run(1f);
-	}
-
-	static GameObject Find(string path)
-	{
-		return UIController.Instance.transform.Find(path).gameObject;
-	}
-
-	static string Text(string path)
-	{
-		return Find(path).GetComponent<UILabel>().text;
-	}
-
-	static string Log(Action action)
-	{
-		System.IO.TextWriter stdout = Console.Out;
-		System.IO.StringWriter log = new System.IO.StringWriter();
-		Console.SetOut(log);
-		try { action(); } finally { Console.SetOut(stdout); }
-		return log.ToString();
-	}
-
 	static void NewReviews(bool oneOff)
 	{
 		GameObject go = new GameObject("Reviews");
@@ -105,14 +76,13 @@ public class DailyTests : GameTest
 		const string panel = "Daily/";
 		using (TimeServer server = new TimeServer(Day))
 		{
-			StartGame();
+			Boot();
 			Assert.True(Find("Daily").activeInHierarchy);
 			uint cash = GameController.PlayerCash;
-			UICamera.Tap(Find(panel + "Rewards/btnReceive"));
+			Tap(panel + "Rewards/btnReceive", 0);
 			Assert.True(GameController.PlayerCash == cash + 100 && xDataPrefs.Get<int>("DailyRewards", "ReceiveDays") == 1);
 			Assert.Equal(0, xDataPrefs.Get<int>("DailyChallenge", "ReceiveDays"));
-			UICamera.Tap(Find(panel + "btnReceive"));
-			Engine.Step();
+			Tap(panel + "btnReceive", Engine.FrameTime);
 			Assert.Equal(cash + 200, GameController.PlayerCash);
 			Assert.True(Find(panel + "Days/Day1/SpriteReceived").activeSelf && !Find(panel + "Days/Day2/SpriteReceived").activeSelf);
 			Assert.Equal(Localization.Get("DC-btnAlreadyReceived"), Text(panel + "btnReceive/Label"));
@@ -128,7 +98,7 @@ public class DailyTests : GameTest
 			ItemModel item = ItemsDataBase.Instance.GetItem("Xhp07");
 			int stock = item.ItemsStock;
 			NGUITools.SetActive(Find("Daily"), true);
-			UICamera.Tap(Find(panel + "btnReceive"));
+			Tap(panel + "btnReceive", 0);
 			Assert.True(GameController.PlayerDiamond == diamonds + 10 && item.ItemsStock == stock + 1);
 			Assert.True(Find(panel + "Days/Day7/SpriteReceived").activeSelf);
 		}
@@ -149,10 +119,9 @@ public class DailyTests : GameTest
 	{
 		using (new TimeServer(Day))
 		{
-			NewData();
 			foreach (string key in new[] { "ReceiveTime", "TodayTime" }) xDataPrefs.Set("DailyChallenge", key, Day.AddDays(-daysAway));
 			foreach (string key in new[] { "ReceiveDays", "TodayCount" }) xDataPrefs.Set("DailyChallenge", key, days);
-			StartGame(false);
+			Boot();
 			Assert.Equal(daysAfter, xDataPrefs.Get<int>("DailyChallenge", "ReceiveDays"));
 		}
 	}
@@ -162,7 +131,7 @@ public class DailyTests : GameTest
 	{
 		using (new TimeServer(Day))
 		{
-			StartGame();
+			Boot();
 			StaminaManager stamina = StaminaManager.Instance;
 			Assert.True(stamina.UseStamina(3) && stamina.Stamina == 7);
 			AndroidJavaObject.Calls.Clear();
@@ -190,7 +159,6 @@ public class DailyTests : GameTest
 	[InlineData(8, 36000, 10, 1200)]
 	public void StaminaGainsAPointEveryTwentyMinutesUpToFull(int before, int secondsAway, int after, int secondsLeft)
 	{
-		NewData();
 		xDataPrefs.Set("UserDocument", "Stamina", before);
 		xDataPrefs.Set("UserDocument", "StaminaStartRecoveryTime", DateTime.UtcNow.AddSeconds(-secondsAway).Ticks);
 		StaminaManager stamina = StaminaManager.Instance;
@@ -219,27 +187,24 @@ public class DailyTests : GameTest
 	[Fact]
 	public void SettingsControlsChangeAndKeepTheirValues()
 	{
-		StartGame();
-		UICamera.Tap(Find("MainMenu/Settings"));
-		Engine.Run(1f);
-		UICamera.Tap(Find("Settings/Quality"));
-		Engine.Step();
+		Boot();
+		Tap("MainMenu/Settings");
+		Tap("Settings/Quality", Engine.FrameTime);
 		Assert.Equal(2, GameController.Quality);
-		UICamera.Tap(Find("Settings/QualityToggles/Low"));
+		Tap("Settings/QualityToggles/Low", 0);
 		Assert.Equal(Localization.Get("msg-android-set-quality-restart-game"), UIMessage.Instance.ConformLabel.text);
-		UIMessage.Instance.OnCancel();
-		Engine.Run(1f);
+		Answer(false);
 		Assert.True(GameController.Quality == 2 && !Find("Settings/QualityToggles/Low").GetComponent<UIToggle>().value);
 
 		bool tutorial = GameController.ShowToturial, everyplay = GameController.EnableEveryplay;
 		float aim = GameController.AimSensitivity;
 		string name = GameController.PlayerName;
 		Find("Settings/Aim").GetComponent<UISlider>().value = 0.75f;
-		UICamera.Tap(Find("Settings/Tutorial"));
-		UICamera.Tap(Find("Settings/Everyplay"));
+		Tap("Settings/Tutorial", 0);
+		Tap("Settings/Everyplay", 0);
 		Find("Settings/Name").GetComponent<UIInput>().value = "Ann";
 		Find("Settings/Name").GetComponent<UIInput>().value = "";
-		UICamera.Tap(Find("Settings/Picture"));
+		Tap("Settings/Picture", 0);
 		Assert.Equal(0.25f, xDataPrefs.Get<float>("UserDocument", "AimSensitivity"), 3);
 		Assert.True(GameController.ShowToturial == !tutorial && xDataPrefs.Get<bool>("UserDocument", "ShowToturial", tutorial) == !tutorial);
 		Assert.Equal(everyplay, GameController.EnableEveryplay);
@@ -247,9 +212,8 @@ public class DailyTests : GameTest
 		Assert.True(PlayerDetails.ImageIdx == 2 && Find("Settings/Picture/Default").GetComponent<UISprite>().enabled);
 
 		// OK takes the new quality and quits; no frame runs after that.
-		UICamera.Tap(Find("Settings/QualityToggles/Medium"));
-		UIMessage.Instance.OnConform();
-		Engine.Run(1f);
+		Tap("Settings/QualityToggles/Medium", 0);
+		Answer();
 		Assert.True(Application.isQuitting && xDataPrefs.Get<int>("UserDocument", "Quality") == 1);
 		// The settings are static: the other tests get them back as they were.
 		GameController.ShowToturial = tutorial;
@@ -260,14 +224,13 @@ public class DailyTests : GameTest
 	[Fact]
 	public void SocialButtonsSignInAndOpenTheirViewsAndALevelUpReportsTheScore()
 	{
-		StartGame();
-		UICamera.Tap(Find("MainMenu/Settings"));
-		Engine.Run(1f);
+		Boot();
+		Tap("MainMenu/Settings");
 		int exp = (int)(GameController.LevelExp(GameController.PlayerLevel + 1) - GameController.PlayerExp);
 		string log = Log(() =>
 		{
-			UICamera.Tap(Find("Settings/Leaderboard"));
-			UICamera.Tap(Find("Settings/Achievements"));
+			Tap("Settings/Leaderboard", 0);
+			Tap("Settings/Achievements", 0);
 			GameController.PlusPlayerExp(exp);
 		});
 		Assert.True(Social.localUser.authenticated);
@@ -280,7 +243,7 @@ public class DailyTests : GameTest
 	[Fact]
 	public void RatePromptAsksOnTheConfiguredRunAndRatingEndsIt()
 	{
-		StartGame();
+		Boot();
 		NewReviews(false);
 		Reviews.Run();
 		Reviews.Run();
@@ -296,7 +259,7 @@ public class DailyTests : GameTest
 	[Fact]
 	public void RatePromptLaterAsksAfterTheSetDaysAndAOneOffCancelNeverAgain()
 	{
-		StartGame();
+		Boot();
 		NewReviews(true);
 		xDataPrefs.Set("Reviews", "flag", -1);
 		xDataPrefs.Set("Reviews", "time", DateTime.Now.AddDays(-2).ToString());
@@ -305,8 +268,7 @@ public class DailyTests : GameTest
 		xDataPrefs.Set("Reviews", "time", DateTime.Now.AddDays(-3).ToString());
 		Reviews.Run();
 		Assert.True(UIMessage.Instance.Conform.activeSelf);
-		UIMessage.Instance.OnCancel();
-		Engine.Run(1f);
+		Answer(false);
 		for (int i = 0; i < 10; i++) Reviews.Run();
 		Assert.False(UIMessage.Instance.Conform.activeSelf);
 		Assert.Equal(1, xDataPrefs.Get<int>("Reviews", "flag"));

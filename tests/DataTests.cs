@@ -8,13 +8,7 @@ public class DataTests : GameTest
 	// A save of its own, so that no other test's purchases or equips show here.
 	public DataTests()
 	{
-		Environment.SetEnvironmentVariable("GAME_DATA_DIR", NewDataDir());
-	}
-
-	static List<GameMapModel> AllMaps()
-	{
-		GameMapDataBase db = GameMapDataBase.Instance;
-		return db.chapterMaps.Values.Concat(db.infinityChapterMaps.Values).SelectMany(l => l).ToList();
+		NewSave();
 	}
 
 	[Fact]

@@ -10,9 +10,8 @@ public class GunTests : GameTest
 
 	public GunTests()
 	{
-		// GameController loads its statics once, from the shared folder; items and trial start fresh.
-		System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(GameController).TypeHandle);
-		Environment.SetEnvironmentVariable("GAME_DATA_DIR", NewDataDir());
+		// Items and trial start fresh.
+		NewSave();
 	}
 
 	// The screen on a map, entered as the mission screen enters it, with this much money.
@@ -37,21 +36,6 @@ public class GunTests : GameTest
 		GameController.PlusOrMinusPlayerDiamond(diamonds - (int)GameController.PlayerDiamond);
 	}
 
-	void Tap(string path, int times = 1)
-	{
-		for (int i = 0; i < times; i++)
-		{
-			UICamera.Tap(ui.transform.Find(path).gameObject);
-			Engine.Run(1f);
-		}
-	}
-
-	string Text(string path)
-	{
-		Transform t = ui.transform.Find(path);
-		return t.gameObject.activeInHierarchy ? t.GetComponent<UILabel>().text : null;
-	}
-
 	static GunModel Gun(ItemTypes type, string id)
 	{
 		return Array.Find(ItemsDataBase.Instance.GetAllGunsByType(type), g => g.ID == id);
@@ -61,22 +45,22 @@ public class GunTests : GameTest
 	public void TabsShowTheirItemsAndNextAndPreviousStopAtTheEnds()
 	{
 		Open("Map01");
-		Assert.Equal("Pistol", Text("SelectGuns/Name"));
-		Assert.Equal("0", Text("SelectGuns/Level"));
-		Assert.Equal("12 >> [FFD701]14[-]", Text("SelectGuns/Ammo/Value"));
+		Assert.Equal("Pistol", Shown("SelectGuns/Name"));
+		Assert.Equal("0", Shown("SelectGuns/Level"));
+		Assert.Equal("12 >> [FFD701]14[-]", Shown("SelectGuns/Ammo/Value"));
 		Tap("SelectGuns/Previous");
-		Assert.Equal("Pistol", Text("SelectGuns/Name"));
-		Tap("SelectGuns/Next", 5);
-		Assert.Equal("M249", Text("SelectGuns/Name"));
+		Assert.Equal("Pistol", Shown("SelectGuns/Name"));
+		Tap("SelectGuns/Next", times: 5);
+		Assert.Equal("M249", Shown("SelectGuns/Name"));
 		Tap("SelectGuns/Tabs/SniperRifles");
-		Assert.Equal("Hunting Rifle", Text("SelectGuns/Name"));
+		Assert.Equal("Hunting Rifle", Shown("SelectGuns/Name"));
 		Tap("SelectGuns/Tabs/RPGs");
-		Assert.Equal("RPG-7", Text("SelectGuns/Name"));
+		Assert.Equal("RPG-7", Shown("SelectGuns/Name"));
 		Tap("SelectGuns/Tabs/Tullets");
-		Assert.Equal("120 >> [FFD701]130[-]", Text("SelectGuns/Frequency/Value"));
+		Assert.Equal("120 >> [FFD701]130[-]", Shown("SelectGuns/Frequency/Value"));
 		Tap("SelectGuns/Tabs/Items");
-		Tap("SelectGuns/Next", 3);
-		Assert.Equal("Revive", Text("SelectGuns/Name"));
+		Tap("SelectGuns/Next", times: 3);
+		Assert.Equal("Revive", Shown("SelectGuns/Name"));
 	}
 
 	[Fact]
@@ -85,7 +69,7 @@ public class GunTests : GameTest
 		Open("Map01");
 		Tap("SelectGuns/Next");
 		Tap("SelectGuns/Purchase/BuyWithCoins");
-		Assert.Equal("Buy UZI for 60 coins?", Text("Message/Conform/Label"));
+		Assert.Equal("Buy UZI for 60 coins?", Shown("Message/Conform/Label"));
 		Tap("Message/Conform/Cancel");
 		Assert.False(Gun(ItemTypes.SecondaryGun, "cfq01").IsPurchased);
 		Assert.Equal(100u, GameController.PlayerCash);
@@ -94,9 +78,9 @@ public class GunTests : GameTest
 		Tap("Message/Conform/OK");
 		Assert.Equal(40u, GameController.PlayerCash);
 		Assert.True(Gun(ItemTypes.SecondaryGun, "cfq01").IsPurchased);
-		Assert.Equal("Equip it now?", Text("Message/Conform/Label"));
+		Assert.Equal("Equip it now?", Shown("Message/Conform/Label"));
 		Tap("Message/Conform/OK");
-		Assert.Equal("Equipped", Text("SelectGuns/Equiped"));
+		Assert.Equal("Equipped", Shown("SelectGuns/Equiped"));
 	}
 
 	[Fact]
@@ -105,7 +89,7 @@ public class GunTests : GameTest
 		Open("Map01", 0, 120);
 		Tap("SelectGuns/Next");
 		Tap("SelectGuns/Purchase/BuyWithDiamonds");
-		Assert.Equal("Buy UZI for 1 diamonds?", Text("Message/Conform/Label"));
+		Assert.Equal("Buy UZI for 1 diamonds?", Shown("Message/Conform/Label"));
 		Tap("Message/Conform/OK");
 		Assert.Equal(119u, GameController.PlayerDiamond);
 		Tap("Message/Conform/Cancel");
@@ -114,9 +98,9 @@ public class GunTests : GameTest
 		int unlock = (int)GameController.PlayerLevel + 1;
 		Gun(ItemTypes.SniperRifle, "jjq08").UnlockLevel = unlock;
 		Tap("SelectGuns/Tabs/SniperRifles");
-		Tap("SelectGuns/Next", 3);
+		Tap("SelectGuns/Next", times: 3);
 		Tap("SelectGuns/Purchase/BuyWithCoins");
-		Assert.Equal("Buy M200 unlocks at level " + unlock + ". Buy M200 for 100 diamonds?", Text("Message/Conform/Label"));
+		Assert.Equal("Buy M200 unlocks at level " + unlock + ". Buy M200 for 100 diamonds?", Shown("Message/Conform/Label"));
 		Tap("Message/Conform/OK");
 		Assert.Equal(19u, GameController.PlayerDiamond);
 		Assert.True(Gun(ItemTypes.SniperRifle, "jjq08").IsPurchased);
@@ -126,14 +110,14 @@ public class GunTests : GameTest
 	public void UpgradingRaisesTheLevelAndShowsTheNextPrice()
 	{
 		Open("Map01", 150);
-		Assert.Equal("100", Text("SelectGuns/Upgrade"));
+		Assert.Equal("100", Shown("SelectGuns/Upgrade"));
 		Tap("SelectGuns/Upgrade");
-		Assert.Equal("Upgrade Pistol to level 1 for 100 coins?", Text("Message/Conform/Label"));
+		Assert.Equal("Upgrade Pistol to level 1 for 100 coins?", Shown("Message/Conform/Label"));
 		Tap("Message/Conform/OK");
 		Assert.Equal(1, Gun(ItemTypes.SecondaryGun, "sq01").CurrentLevel);
-		Assert.Equal("1", Text("SelectGuns/Level"));
-		Assert.Equal("400", Text("SelectGuns/Upgrade"));
-		Assert.Equal("14 >> [FFD701]16[-]", Text("SelectGuns/Ammo/Value"));
+		Assert.Equal("1", Shown("SelectGuns/Level"));
+		Assert.Equal("400", Shown("SelectGuns/Upgrade"));
+		Assert.Equal("14 >> [FFD701]16[-]", Shown("SelectGuns/Ammo/Value"));
 	}
 
 	[Fact]
@@ -145,7 +129,7 @@ public class GunTests : GameTest
 		Tap("SelectGuns/Equip");
 		Assert.Equal("cfq01", ItemsDataBase.Instance.GetEquipedGuns()[(int)ItemTypes.SecondaryGun].ID);
 		Assert.False(Gun(ItemTypes.SecondaryGun, "sq01").IsEquiped);
-		Assert.Equal("Equipped", Text("SelectGuns/Equiped"));
+		Assert.Equal("Equipped", Shown("SelectGuns/Equiped"));
 	}
 
 	[Fact]
@@ -156,7 +140,7 @@ public class GunTests : GameTest
 		Tap("SelectGuns/Purchase/BuyWithCoins");
 		Tap("Message/Conform/OK");
 		Assert.Equal(4, ItemsDataBase.Instance.GetItem("Xhp02").ItemsStock);
-		Assert.Equal("4", Text("SelectGuns/Stock"));
+		Assert.Equal("4", Shown("SelectGuns/Stock"));
 	}
 
 	[Fact]
@@ -165,14 +149,14 @@ public class GunTests : GameTest
 		Open("Map01");
 		TrialGunModel trial = TrialGunManager.Instance.TrialGun;
 		GunModel before = ItemsDataBase.Instance.GetEquipedGuns()[(int)trial.Type];
-		Assert.Null(Text("Message/WemonConform/Label"));
+		Assert.Null(Shown("Message/WemonConform/Label"));
 		Tap("SelectGuns/Back");
 		Reopen("Map01");
-		Assert.Equal("Try the " + Localization.Get(trial.ID) + " for free in your next levels?", Text("Message/WemonConform/Label"));
+		Assert.Equal("Try the " + Localization.Get(trial.ID) + " for free in your next levels?", Shown("Message/WemonConform/Label"));
 
 		Tap("Message/WemonConform/OK");
-		Assert.Equal(Localization.Get(trial.ID), Text("SelectGuns/Name"));
-		Assert.Equal((Gun(trial.Type, trial.ID).CashPrice / 2).ToString("N0"), Text("SelectGuns/Purchase/BuyWithCoins/Price"));
+		Assert.Equal(Localization.Get(trial.ID), Shown("SelectGuns/Name"));
+		Assert.Equal((Gun(trial.Type, trial.ID).CashPrice / 2).ToString("N0"), Shown("SelectGuns/Purchase/BuyWithCoins/Price"));
 		Assert.True(trial.IsEquiped);
 		Assert.False(trial.IsPurchased);
 
@@ -180,7 +164,7 @@ public class GunTests : GameTest
 		TrialGunManager.Instance.TrialGun.RemainCount--;
 		Assert.Same(before, ItemsDataBase.Instance.GetEquipedGuns()[(int)trial.Type]);
 		Engine.Run(6f);
-		Assert.Equal("Your trial of the " + Localization.Get(trial.ID) + " is over. Get it now at half price!", Text("Message/WemonConform/Label"));
+		Assert.Equal("Your trial of the " + Localization.Get(trial.ID) + " is over. Get it now at half price!", Shown("Message/WemonConform/Label"));
 	}
 
 	[Fact]
@@ -188,12 +172,12 @@ public class GunTests : GameTest
 	{
 		Open("Map02");
 		Tap("SelectGuns/Start");
-		Assert.Equal("AWP", Text("Message/TwoButton/Label"));
+		Assert.Equal("AWP", Shown("Message/TwoButton/Label"));
 		Tap("Message/TwoButton/Button2");
-		Assert.Equal("AWP", Text("SelectGuns/Name"));
+		Assert.Equal("AWP", Shown("SelectGuns/Name"));
 		Tap("SelectGuns/Start");
 		Tap("Message/TwoButton/Button1");
-		Assert.IsType<ChatUIState>(ui.StateMachine.currentState);
+		Assert.IsType<ChatUIState>(Screen);
 	}
 
 	[Fact]
@@ -203,7 +187,7 @@ public class GunTests : GameTest
 		Tap("SelectGuns/Start");
 		Engine.Run(3f);
 		Assert.Equal(9, StaminaManager.Instance.Stamina);
-		Assert.Equal("Hold on, help is coming. Keep them away from the door!", Text("Chat/Text"));
+		Assert.Equal("Hold on, help is coming. Keep them away from the door!", Shown("Chat/Text"));
 
 		for (int stamina = 7; stamina >= 1; stamina -= 6)
 		{
@@ -212,8 +196,8 @@ public class GunTests : GameTest
 			Assert.Equal(stamina, StaminaManager.Instance.Stamina);
 			StaminaManager.Instance.UseStamina(6);
 		}
-		Assert.IsType<SelectGunsUIState>(ui.StateMachine.currentState);
-		Assert.Contains("Not enough stamina.", Text("Message/Conform/Label"));
+		Assert.IsType<SelectGunsUIState>(Screen);
+		Assert.Contains("Not enough stamina.", Shown("Message/Conform/Label"));
 	}
 
 	[Fact]
@@ -223,7 +207,7 @@ public class GunTests : GameTest
 		bool paid = false;
 		GameController.PurchaseActionWithCash("Buy", 200, () => paid = true);
 		Engine.Run(1f);
-		Assert.Equal("Buy for all your 120 coins and 2 diamonds?", Text("Message/Conform/Label"));
+		Assert.Equal("Buy for all your 120 coins and 2 diamonds?", Shown("Message/Conform/Label"));
 		Tap("Message/Conform/OK");
 		Assert.True(paid);
 		Assert.Equal(0u, GameController.PlayerCash);
@@ -234,13 +218,13 @@ public class GunTests : GameTest
 
 		GameController.PurchaseActionWithDiamond("Buy", 50, null, 99);
 		Engine.Run(1f);
-		Assert.Equal("Buy unlocks at level 99. Buy: you need 42 more diamonds. Open the store?", Text("Message/Conform/Label"));
+		Assert.Equal("Buy unlocks at level 99. Buy: you need 42 more diamonds. Open the store?", Shown("Message/Conform/Label"));
 		Tap("Message/Conform/Cancel");
 		GameController.PurchaseActionWithCash("Buy", 1000, null);
 		Engine.Run(1f);
-		Assert.Equal("Buy: you need 12 more diamonds. Open the store?", Text("Message/Conform/Label"));
+		Assert.Equal("Buy: you need 12 more diamonds. Open the store?", Shown("Message/Conform/Label"));
 		Tap("Message/Conform/OK");
-		Assert.IsType<IAPUIState>(ui.StateMachine.currentState);
+		Assert.IsType<IAPUIState>(Screen);
 		Assert.Equal(8u, GameController.PlayerDiamond);
 	}
 
@@ -265,7 +249,7 @@ public class GunTests : GameTest
 		GameController.PlusPlayerExp(1);
 		Assert.Equal(level + 1, GameController.PlayerLevel);
 		Engine.Run(1f);
-		Assert.Equal("Level up! You get " + (level + 1) + " diamonds.", Text("Message/Alert/Label"));
+		Assert.Equal("Level up! You get " + (level + 1) + " diamonds.", Shown("Message/Alert/Label"));
 		Tap("Message/Alert/OK");
 		Assert.Equal(10 + level + 1, GameController.PlayerDiamond);
 	}

@@ -254,11 +254,6 @@ public class HelperTests : GameTest
 		return string.Join(",", images.Select(go => go.GetComponentsInChildren<UIWidget>().Single(w => w.enabled).name).Distinct());
 	}
 
-	static Transform Message(string path)
-	{
-		return UIMessage.Instance.transform.Find(path);
-	}
-
 	[Fact]
 	public void NotEnoughMessagesAskInTurnAndReportTheAnswer()
 	{
@@ -271,13 +266,13 @@ public class HelperTests : GameTest
 		foreach (string key in new[] { "NotEnoughCoins", "NotEnoughDiamons", "NotEnoughCoinsAndDiamons" })
 		{
 			Engine.Run(1.1f);
-			Assert.Equal(Localization.Get(key), Message("Conform/Label").GetComponent<UILabel>().text);
-			Assert.Equal(Localization.Get("Yes"), Message("Conform/OK/Label").GetComponent<UILabel>().text);
-			UICamera.Tap(Message(got.Count == 1 ? "Conform/Cancel" : "Conform/OK").gameObject);
+			Assert.Equal(Localization.Get(key), Text("Message/Conform/Label"));
+			Assert.Equal(Localization.Get("Yes"), Text("Message/Conform/OK/Label"));
+			Tap(got.Count == 1 ? "Message/Conform/Cancel" : "Message/Conform/OK", 0);
 		}
 		Assert.Equal(new[] { UIMessage.ConformEnum.OK, UIMessage.ConformEnum.Cancel, UIMessage.ConformEnum.OK }, got);
 		Engine.Run(0.6f);
-		Assert.False(Message("Conform").gameObject.activeSelf);
+		Assert.False(Find("Message/Conform").activeSelf);
 	}
 
 	[Fact]
@@ -287,12 +282,12 @@ public class HelperTests : GameTest
 		Engine.Step();
 		SaleAddition.IsPaid = false;
 		SaleAddition.FirstPay();
-		Assert.True(Message("DropDown").gameObject.activeSelf);
+		Assert.True(Find("Message/DropDown").activeSelf);
 		Engine.Run(2.1f);
-		Assert.False(Message("DropDown").gameObject.activeSelf);
+		Assert.False(Find("Message/DropDown").activeSelf);
 		SaleAddition.IsPaid = true;
 		SaleAddition.FirstPay();
-		Assert.False(Message("DropDown").gameObject.activeSelf);
+		Assert.False(Find("Message/DropDown").activeSelf);
 	}
 }
 

@@ -10,7 +10,7 @@ public class LevelTests : GameTest
 {
 	public LevelTests()
 	{
-		Environment.SetEnvironmentVariable("GAME_DATA_DIR", NewDataDir());
+		NewSave();
 	}
 
 	// The map's level loads as from the chat (GameController.StartTheGame), placed by the host, and
@@ -20,8 +20,7 @@ public class LevelTests : GameTest
 		Engine.SceneLoader = scenes ?? Scenes.Load;
 		UIController ui = UIController.Instance;
 		Engine.Step();
-		GameMapDataBase maps = GameMapDataBase.Instance;
-		GameController.CurrentPlayingGameMap = maps.chapterMaps.Values.Concat(maps.infinityChapterMaps.Values).SelectMany(l => l).Single(m => m.ID == id);
+		GameController.CurrentPlayingGameMap = AllMaps().Single(m => m.ID == id);
 		GameController.StartTheGame();
 		Engine.Step();
 		Assert.IsType<GamingStateStartCutScene>(GamingManager.Instance.Machine.currentState);
@@ -30,18 +29,8 @@ public class LevelTests : GameTest
 		return GamingManager.Instance;
 	}
 
-	static GameObject Find(string path) { return UIController.Instance.transform.Find(path).gameObject; }
-	static string Text(string path) { return Find(path).GetComponent<UILabel>().text; }
-	static object Screen() { return UIController.Instance.StateMachine.currentState; }
 	static uint Paid(int coins) { return (uint)(GameController.DoubleCoins ? 2 * coins : coins); }
-	static int Stock(string id) { return ItemsDataBase.Instance.GetItem(id).ItemsStock; }
 	static int On(string path) { return Find(path).GetComponentsInChildren<UIToggle>().Count(t => t.value); }
-
-	static void Tap(string path)
-	{
-		UICamera.Tap(Find(path));
-		Engine.Step();
-	}
 
 	static BehaviorDamageHandler[] Zombies()
 	{
@@ -80,7 +69,7 @@ public class LevelTests : GameTest
 	public void LevelStartPlaysTheStartCutSceneThenTheHudShowsGoalLivesAndAmmo()
 	{
 		GamingManager level = Play("Map02");
-		Assert.IsType<GamingUIState>(Screen());
+		Assert.IsType<GamingUIState>(Screen);
 		Assert.Equal("Zombies left", Text("Gaming/GoalDesc"));
 		Assert.Equal("3", Text("Gaming/GoalLeft"));
 		Assert.Equal(3, On("Gaming/Lifes"));
@@ -105,7 +94,7 @@ public class LevelTests : GameTest
 		Assert.IsType<GamingStateVictoryCutScene>(level.Machine.currentState);
 		Engine.Run(3f);
 		Assert.IsType<GamingStateVictory>(level.Machine.currentState);
-		Assert.IsType<GameOverUIState>(Screen());
+		Assert.IsType<GameOverUIState>(Screen);
 		Assert.Equal(3, On("GameOver/Result/Victory"));
 		Assert.Equal(1, GameController.ChapterUnlockIndex["Chapter1"].CurrentUnlockIndex);
 		Assert.Equal(1, trial.RemainCount);
@@ -113,9 +102,9 @@ public class LevelTests : GameTest
 		Assert.Equal(Paid(100).ToString(), Text("GameOver/Result/Data/Coins"));
 		Assert.Equal(cash + Paid(100), GameController.PlayerCash);
 
-		Tap("GameOver/Result/Continue");
+		Tap("GameOver/Result/Continue", Engine.FrameTime);
 		Engine.Run(1f);
-		Assert.IsType<MapUIState>(Screen());
+		Assert.IsType<MapUIState>(Screen);
 		Assert.Null(GamingManager.Instance);
 	}
 
@@ -127,26 +116,26 @@ public class LevelTests : GameTest
 		uint cash = GameController.PlayerCash, diamonds = GameController.PlayerDiamond, level0 = GameController.PlayerLevel;
 		GamingManager level = Play("Map02");
 		int c4 = Stock("Xhp02");
-		Tap("Gaming/C4");
+		Tap("Gaming/C4", Engine.FrameTime);
 		Assert.Equal(c4 - 1, Stock("Xhp02"));
 		Assert.All(Zombies(), z => Assert.Equal(0, z.CurrentHealth));
 		Assert.Equal(3, GamingManager.KilledZombiesCount);
 		Assert.Equal(15, level.CoinsAwardFromZombies);
 		Assert.Equal(30, GamingManager.ExpAward);
 		Engine.Run(8f);
-		Assert.IsType<GameOverUIState>(Screen());
+		Assert.IsType<GameOverUIState>(Screen);
 		Assert.Equal("3", Text("GameOver/Result/Data/Kills"));
 		Assert.Equal(Paid(135).ToString(), Text("GameOver/Result/Data/Coins"));
 		Assert.Equal(cash + Paid(135), GameController.PlayerCash);
 		Assert.Equal(level0 + 1, GameController.PlayerLevel);
 		Assert.Equal((long)GameController.PlayerLevel, Social.Scores.Last().Value);
-		Tap("Message/Alert/OK");
+		Tap("Message/Alert/OK", Engine.FrameTime);
 		Engine.Run(0.5f);
 		Assert.Equal(diamonds + GameController.PlayerLevel, GameController.PlayerDiamond);
 
-		Tap("GameOver/Result/TryAgain");
+		Tap("GameOver/Result/TryAgain", Engine.FrameTime);
 		Engine.Run(1f);
-		Assert.IsType<SelectGunsUIState>(Screen());
+		Assert.IsType<SelectGunsUIState>(Screen);
 		Assert.Null(GamingManager.Instance);
 	}
 
@@ -157,8 +146,8 @@ public class LevelTests : GameTest
 		PlayerListener listener = new PlayerListener();
 		GamingManager.Player.Register(listener);
 		int gatling = Stock("Xhp03");
-		Tap("Gaming/Gatling");
-		Tap("Gaming/ChangeWeapon");
+		Tap("Gaming/Gatling", Engine.FrameTime);
+		Tap("Gaming/ChangeWeapon", Engine.FrameTime);
 		Assert.Equal(gatling - 1, Stock("Xhp03"));
 		Assert.Equal(new[] { "add 4GatlingGun", "set 4GatlingGun" }, listener.Heard);
 		Engine.Run(19.5f);
@@ -171,29 +160,29 @@ public class LevelTests : GameTest
 	public void PauseStopsTimeAndResumesRestartsOrGoesToTheMap()
 	{
 		GamingManager level = Play("Map01");
-		Tap("Gaming/Pause");
-		Assert.IsType<PauseUIState>(Screen());
+		Tap("Gaming/Pause", Engine.FrameTime);
+		Assert.IsType<PauseUIState>(Screen);
 		int passed = GamingManager.PassedTime;
 		Engine.Run(3f);
 		Assert.Equal(passed, GamingManager.PassedTime);
-		Tap("Pause/Resume");
-		Assert.IsType<GamingUIState>(Screen());
+		Tap("Pause/Resume", Engine.FrameTime);
+		Assert.IsType<GamingUIState>(Screen);
 		Engine.Run(2f);
 		Assert.True(GamingManager.PassedTime > passed);
 
 		Engine.Broadcast("OnApplicationPause", true);
-		Assert.IsType<PauseUIState>(Screen());
-		Tap("Pause/Restart");
+		Assert.IsType<PauseUIState>(Screen);
+		Tap("Pause/Restart", Engine.FrameTime);
 		Assert.IsType<GamingStateStop>(level.Machine.currentState);
 		Engine.Run(1f);
-		Assert.IsType<SelectGunsUIState>(Screen());
+		Assert.IsType<SelectGunsUIState>(Screen);
 		Assert.Null(GamingManager.Instance);
 
 		Play("Map01");
-		Tap("Gaming/Pause");
-		Tap("Pause/Menu");
+		Tap("Gaming/Pause", Engine.FrameTime);
+		Tap("Pause/Menu", Engine.FrameTime);
 		Engine.Run(1f);
-		Assert.IsType<MapUIState>(Screen());
+		Assert.IsType<MapUIState>(Screen);
 		Assert.Null(GamingManager.Instance);
 		Assert.Equal(1f, Time.timeScale);
 	}
@@ -220,7 +209,7 @@ public class LevelTests : GameTest
 		Assert.Equal(0, level.Life);
 		Engine.Run(8f);
 		Assert.IsType<GamingStateLose>(level.Machine.currentState);
-		Assert.IsType<GameOverUIState>(Screen());
+		Assert.IsType<GameOverUIState>(Screen);
 	}
 
 	[Fact]
@@ -230,14 +219,14 @@ public class LevelTests : GameTest
 		GamingManager.ReduceLife(999, Zombies()[0]);
 		Engine.Run(3f);
 		Assert.IsType<GamingStateLose>(level.Machine.currentState);
-		Assert.IsType<GameOverUIState>(Screen());
+		Assert.IsType<GameOverUIState>(Screen);
 		Assert.Equal("x3", Text("GameOver/ReviveNow"));
-		Tap("GameOver/ReviveNow/Revive");
+		Tap("GameOver/ReviveNow/Revive", Engine.FrameTime);
 		Assert.Equal(2, Stock("Xhp07"));
 		Assert.IsType<GamingStateRevive>(level.Machine.currentState);
 		Engine.Run(1.5f);
 		Assert.IsType<GamingStatePlaying>(level.Machine.currentState);
-		Assert.IsType<GamingUIState>(Screen());
+		Assert.IsType<GamingUIState>(Screen);
 		Assert.Equal(3, level.Life);
 
 		// Without a revive within 5 seconds, the loss screen.

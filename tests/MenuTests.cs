@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using Lanbenex;
 using UnityEngine;
@@ -10,39 +9,17 @@ public class MenuTests : GameTest
 {
 	public MenuTests()
 	{
-		Environment.SetEnvironmentVariable("GAME_DATA_DIR", NewDataDir());
+		NewSave();
 		GameController.ShowToturial = false;
-	}
-
-	// The start as the host does it: Initialize loads the scene "UI", whose content is the UI prefab.
-	static void Boot()
-	{
-		Engine.SceneLoader = scene => { if (scene == "UI") UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UI/UI")); };
-		new GameObject("Initialize").AddComponent<Initialize>();
-		Engine.Run(1f);
-	}
-
-	static Transform Find(string path) { return UIController.Instance.transform.Find(path); }
-	static string Text(string path) { return Find(path).GetComponent<UILabel>().text; }
-	static MonoState<UIController> State { get { return UIController.Instance.StateMachine.currentState; } }
-
-	static void Tap(string path)
-	{
-		UICamera.Tap(Find(path).gameObject);
-		Engine.Run(1f);
 	}
 
 	[Fact]
 	public void StartLogsTheSessionSkipsLoginAndShowsTheMainMenuWithThePlayerBar()
 	{
-		TextWriter stdout = Console.Out;
-		StringWriter log = new StringWriter();
-		Console.SetOut(log);
-		try { Boot(); } finally { Console.SetOut(stdout); }
-		Assert.Contains("[Flurry] Start Session", log.ToString());
-		Assert.IsType<MainMenuUIState>(State);
-		Assert.IsType<LoginUIState>(State.previousState);
-		Assert.False(Find("Login").gameObject.activeSelf);
+		Assert.Contains("[Flurry] Start Session", Log(Boot));
+		Assert.IsType<MainMenuUIState>(Screen);
+		Assert.IsType<LoginUIState>(Screen.previousState);
+		Assert.False(Find("Login").activeSelf);
 		Assert.Equal(GameController.PlayerCash.ToString("N0"), Text("PlayerBar/Coins"));
 		Assert.Equal(GameController.PlayerDiamond.ToString("N0"), Text("PlayerBar/Diamonds"));
 		Assert.Equal(GameController.PlayerLevel.ToString(), Text("PlayerBar/Level"));
@@ -56,18 +33,15 @@ public class MenuTests : GameTest
 		Tap("MainMenu/Settings");
 		Tap("Settings/Tutorial");
 		Tap("Settings/Close");
-		Assert.False(GameController.ShowToturial || Find("Settings").gameObject.activeSelf);
+		Assert.False(GameController.ShowToturial || Find("Settings").activeSelf);
 		Engine.Broadcast("OnApplicationQuit", null);
-
-		string restarted = NewDataDir();
-		foreach (string file in Directory.GetFiles(Environment.GetEnvironmentVariable("GAME_DATA_DIR"))) File.Copy(file, Path.Combine(restarted, Path.GetFileName(file)));
-		Environment.SetEnvironmentVariable("GAME_DATA_DIR", restarted);
+		CopySave();
 		Assert.False(xDataPrefs.Get<bool>("UserDocument", "ShowToturial", true));
 		Engine.Reset();
 		Boot();
 		Tap("MainMenu/Settings");
 		Assert.True(Find("Settings/Tutorial").GetComponent<UIToggle>().value);
-		Assert.True(Find("Settings/Tutorial/Off").gameObject.activeSelf && !Find("Settings/Tutorial/On").gameObject.activeSelf);
+		Assert.True(Find("Settings/Tutorial/Off").activeSelf && !Find("Settings/Tutorial/On").activeSelf);
 	}
 
 	[Fact]
@@ -75,28 +49,28 @@ public class MenuTests : GameTest
 	{
 		Boot();
 		Tap("MainMenu/SinglePlayer");
-		Assert.IsType<MapUIState>(State);
+		Assert.IsType<MapUIState>(Screen);
 		GameMapModel[] maps = GameMapDataBase.Instance.chapterMaps["Chapter1"].OrderBy(m => m.UnLockIndex).ToArray();
 		Func<GameMapModel, string> item = m => string.Format("Map/NormalMode/Chapter1/Table/{0:d3}", m.UnLockIndex);
 		Assert.Equal(maps.Select(m => Localization.Get(m.ID)), maps.Select(m => Text(item(m) + "/Name")));
 		Assert.Equal(maps.Select((m, i) => i == 0 ? 1f : 0f), maps.Select(m => Find(item(m) + "/Open").GetComponent<UILabel>().alpha));
 
 		Tap(item(maps[1]));
-		Assert.IsType<MapUIState>(State);
+		Assert.IsType<MapUIState>(Screen);
 		Tap(item(maps[0]));
-		Assert.IsType<MissionUIState>(State);
+		Assert.IsType<MissionUIState>(Screen);
 		Assert.Equal(Localization.Get(maps[0].ID), Text("Mission/Info/Name"));
 		Assert.Equal(maps[0].VictoryDescription, Text("Mission/Info/Victory"));
 		Assert.Equal(maps[0].LoseDescription, Text("Mission/Info/Lose"));
 		Assert.Equal(maps[0].Reward.ToString(), Text("Mission/Info/Reward"));
 		Tap("Mission/Back");
-		Assert.IsType<MapUIState>(State);
-		Assert.False(Find("Mission").gameObject.activeSelf);
+		Assert.IsType<MapUIState>(Screen);
+		Assert.False(Find("Mission").activeSelf);
 
 		Tap(item(maps[0]));
 		Tap("Mission/Continue");
-		Assert.IsType<SelectGunsUIState>(State);
-		Assert.False(Find("Map").gameObject.activeSelf || Find("Mission").gameObject.activeSelf);
+		Assert.IsType<SelectGunsUIState>(Screen);
+		Assert.False(Find("Map").activeSelf || Find("Mission").activeSelf);
 	}
 
 	[Fact]
@@ -105,10 +79,10 @@ public class MenuTests : GameTest
 		GameController.InfinityModeUnlocked = false;
 		Boot();
 		Tap("MainMenu/Infinity");
-		Assert.IsType<MainMenuUIState>(State);
+		Assert.IsType<MainMenuUIState>(Screen);
 		Assert.Equal(Localization.Get("msg-infinitymode-locked"), Text("Message/Alert/Label"));
 		Tap("Message/Alert/OK");
-		Assert.False(Find("Message/Alert").gameObject.activeSelf);
+		Assert.False(Find("Message/Alert").activeSelf);
 	}
 
 	[Fact]
@@ -181,6 +155,6 @@ public class MenuTests : GameTest
 		Assert.Equal("drop 2", Text("Message/DropDown/Label"));
 		Tap("Message/Alert/OK");
 		Assert.Equal(new[] { "first", "second" }, closed);
-		Assert.False(Find("Message/Alert").gameObject.activeSelf);
+		Assert.False(Find("Message/Alert").activeSelf);
 	}
 }

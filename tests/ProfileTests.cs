@@ -13,10 +13,7 @@ public class ProfileTests : GameTest
 		GameController.PlusPlayerExp(150);
 		Engine.Broadcast("OnApplicationQuit", null);
 
-		// A restart on the same data: a copy of the folder is read from disk, not from memory.
-		string restarted = NewDataDir();
-		foreach (string file in Directory.GetFiles(DataDir)) File.Copy(file, Path.Combine(restarted, Path.GetFileName(file)));
-		System.Environment.SetEnvironmentVariable("GAME_DATA_DIR", restarted);
+		CopySave();
 
 		Assert.Equal(GameController.PlayerCash, (uint)(xDataPrefs.Get<ulong>("UserDocument", "PlayerCash", 0UL) >> 8));
 		Assert.Equal(GameController.PlayerDiamond, (uint)(xDataPrefs.Get<ulong>("UserDocument", "PlayerDiamond", 0UL) >> 8));
@@ -28,8 +25,7 @@ public class ProfileTests : GameTest
 	[Fact]
 	public void VersionOneSaveIsMigratedOnce()
 	{
-		string dir = NewDataDir();
-		System.Environment.SetEnvironmentVariable("GAME_DATA_DIR", dir);
+		string dir = NewSave();
 		string v1 = Path.Combine(dir, "xDataPrefs1_UserDocument.json");
 		File.WriteAllText(v1, "{\"PlayerName\":[\"String\",\"Old\"],\"PlayerCash\":[\"UInt64\",\"51201\"]}");
 		File.WriteAllText(Path.Combine(dir, "xDataPrefs1_Items.json"), "{\"Xhp02\":[\"Int32\",\"3\"]}");

@@ -9,61 +9,12 @@ using Xunit;
 
 public class StoreTests : GameTest
 {
-	// The game on a new save, with the sale pack queue that SaleAddition makes for one, or on the last save.
-	static void Launch(bool newSave = true)
+	// A new save, with the sale pack queue that SaleAddition makes for one.
+	public StoreTests()
 	{
-		if (newSave)
-		{
-			Environment.SetEnvironmentVariable("GAME_DATA_DIR", NewDataDir());
-			typeof(SaleAddition).GetField("PackQueue", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null,
-				new Queue<IAPSKU>(new[] { IAPSKU.SalePack1, IAPSKU.SalePack2, IAPSKU.SaleNewPack, IAPSKU.SaleEpicPack }));
-		}
-		Engine.SceneLoader = Scenes.Load;
-		new GameObject("Initialize").AddComponent<Initialize>();
-		Engine.Run(1f);
-	}
-
-	static GameObject Find(string path)
-	{
-		return UIController.Instance.transform.Find(path).gameObject;
-	}
-
-	static string Text(string path)
-	{
-		return Find(path).GetComponent<UILabel>().text;
-	}
-
-	static void Tap(string path, float seconds = 1f)
-	{
-		UICamera.Tap(Find(path));
-		Engine.Run(seconds);
-	}
-
-	static object Screen
-	{
-		get { return UIController.Instance.StateMachine.currentState; }
-	}
-
-	static string Shown(GameObject panel, UILabel label)
-	{
-		return panel.activeSelf ? label.text : null;
-	}
-
-	static void AlertOK()
-	{
-		UIMessage.Instance.OnAlertOKButtonClicked();
-		Engine.Run(1f);
-	}
-
-	static void Conform()
-	{
-		UIMessage.Instance.OnConform();
-		Engine.Run(1f);
-	}
-
-	static int Stock(string id)
-	{
-		return ItemsDataBase.Instance.GetItem(id).ItemsStock;
+		NewSave();
+		typeof(SaleAddition).GetField("PackQueue", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null,
+			new Queue<IAPSKU>(new[] { IAPSKU.SalePack1, IAPSKU.SalePack2, IAPSKU.SaleNewPack, IAPSKU.SaleEpicPack }));
 	}
 
 	static bool Bought(string id)
@@ -74,7 +25,7 @@ public class StoreTests : GameTest
 	[Fact]
 	public void StoreOpensFromMainMenuAndPlayerBarWithTheCatalogueAndBackReturns()
 	{
-		Launch();
+		Boot();
 		Tap("MainMenu/Store");
 		Assert.IsType<IAPUIState>(Screen);
 		Assert.Equal("¥6.00", Text("Store/IAPItems/Grid/Diamonds2/Price"));
@@ -94,65 +45,65 @@ public class StoreTests : GameTest
 	[Fact]
 	public void UnpaidPurchaseShowsProgressThenTheFailureAndAddsNoDiamonds()
 	{
-		Launch();
+		Boot();
 		Tap("MainMenu/Store");
 		uint diamonds = GameController.PlayerDiamond;
 		Tap("Store/IAPItems/Grid/Diamonds1", 0f);
 		Assert.True(UIMessage.Instance.Progressing.activeSelf);
 		Engine.Run(1f);
 		Assert.False(UIMessage.Instance.Progressing.activeSelf);
-		Assert.Equal(Localization.Get("IAPPurchaseFailed"), Shown(UIMessage.Instance.Alert, UIMessage.Instance.AlertLabel));
+		Assert.Equal(Localization.Get("IAPPurchaseFailed"), Shown("Message/Alert/Label"));
 		Assert.Equal(diamonds, GameController.PlayerDiamond);
 	}
 
 	[Fact]
 	public void RestoreShowsTheRestoreMessage()
 	{
-		Launch();
+		Boot();
 		Tap("MainMenu/Store");
 		Tap("Store/Restore", 1.5f);
-		Assert.Equal(Localization.Get("msg-restore-succeed"), Shown(UIMessage.Instance.DropDownMessagePanel.gameObject, UIMessage.Instance.DropDownMessageLabel));
+		Assert.Equal(Localization.Get("msg-restore-succeed"), Shown("Message/DropDown/Label"));
 	}
 
 	[Fact]
 	public void CoinsItemTradesDiamondsForCoinsOnlyWhenThereAreEnough()
 	{
-		Launch();
+		Boot();
 		GameController.PlusOrMinusPlayerDiamond(10 - (int)GameController.PlayerDiamond);
 		uint cash = GameController.PlayerCash;
 		Tap("MainMenu/Store");
 		Tap("Store/CoinsItem");
-		Conform();
+		Answer();
 		Assert.Equal(0u, GameController.PlayerDiamond);
 		Assert.Equal(cash + 500, GameController.PlayerCash);
 
 		Tap("Store/CoinsItem");
-		Conform();
-		Assert.Equal(Localization.Get("NotEnoughDiamons"), Shown(UIMessage.Instance.Conform, UIMessage.Instance.ConformLabel));
+		Answer();
+		Assert.Equal(Localization.Get("NotEnoughDiamons"), Shown("Message/Conform/Label"));
 		Assert.Equal(cash + 500, GameController.PlayerCash);
 	}
 
 	[Fact]
 	public void StaminaItemOffersTheRefillWithTheTimeLeft()
 	{
-		Launch();
+		Boot();
 		StaminaManager.Instance.UseStamina(1);
 		Tap("MainMenu/Store");
 		Tap("Store/StaminaItem");
 		string timeLeft = Localization.Get("msg-stamina-time-left");
-		Assert.StartsWith(string.Format(timeLeft.Substring(0, timeLeft.IndexOf("{1}")), 19), Shown(UIMessage.Instance.Conform, UIMessage.Instance.ConformLabel));
+		Assert.StartsWith(string.Format(timeLeft.Substring(0, timeLeft.IndexOf("{1}")), 19), Shown("Message/Conform/Label"));
 	}
 
 	[Fact]
 	public void SalePopupShowsOnTheSecondLaunchOnceBillingIsReadyFailsUnpaidClosesAndTheQueueTurns()
 	{
-		Launch();
+		Boot();
 		Assert.False(Find("Sale/Popup").activeSelf);
 		Engine.Reset();
-		Launch(false);
+		Boot();
 		Assert.True(Find("Sale/Popup/Weapons/Pack1").activeInHierarchy);
 		Tap("Sale/Popup/Weapons/Pack1/BuyPack1");
-		Assert.Equal(Localization.Get("Sale-PayFailed"), Shown(UIMessage.Instance.Alert, UIMessage.Instance.AlertLabel));
+		Assert.Equal(Localization.Get("Sale-PayFailed"), Shown("Message/Alert/Label"));
 		AlertOK();
 		Assert.False(Find("Sale/Popup").activeSelf);
 		Assert.False(Bought("cfq01"));
@@ -165,7 +116,7 @@ public class StoreTests : GameTest
 	[Fact]
 	public void WithoutStockC4GatlingAndReviveAreOfferedAndRefused()
 	{
-		Launch();
+		Boot();
 		int[] stock = { Stock("Xhp02"), Stock("Xhp03"), Stock("Xhp07") };
 		bool?[] paid = new bool?[3];
 		SaleAddition.PayForC4(ok => paid[0] = ok);
@@ -182,7 +133,7 @@ public class StoreTests : GameTest
 	[Fact]
 	public void PaidDiamondPackIsDoubledBeforeTheFirstPayment()
 	{
-		Launch();
+		Boot();
 		SaleAddition.IsPaid = false;
 		Tap("MainMenu/Store");
 		uint diamonds = GameController.PlayerDiamond;
@@ -199,7 +150,7 @@ public class StoreTests : GameTest
 	[Fact]
 	public void PaidDoubleCoinsAndRemoveAdsAreSetAndTheAdGoes()
 	{
-		Launch();
+		Boot();
 		Tap("MainMenu/Store");
 		Assert.NotNull(AdManager.instance);
 		foreach (string sku in new[] { "DoubleCoins", "RemoveAds" })
@@ -217,7 +168,7 @@ public class StoreTests : GameTest
 	[Fact]
 	public void EachPaidSalePackGivesItsContentsLeavesTheQueueAndIsNotRestoredTwice()
 	{
-		Launch();
+		Boot();
 		var packs = new (IAPSKU sku, Action<Action<bool>> buy, int items, int diamonds, string gun)[] {
 			(IAPSKU.SalePack1, SaleAddition.BuyPack1, 1, 0, "cfq01"), (IAPSKU.SalePack2, SaleAddition.BuyPack2, 2, 0, "cfq02"),
 			(IAPSKU.SaleNewPack, SaleAddition.BuyNewPack, 5, 100, "jjq03"), (IAPSKU.SaleEpicPack, SaleAddition.BuyEpicPack, 10, 500, "hjt04"),
