@@ -41,6 +41,8 @@ public static class Program
 			case "tap":
 				UICamera.Tap(Find(argument));
 				Engine.Run(SettleTime);
+				// The tap's transition finishes (the UI camera takes input again) before the next command.
+				for (float t = 0f; t < 5f && UICamera.current != null && !UICamera.current.enabled; t += Engine.FrameTime) Engine.Step();
 				break;
 			case "set":
 				GameObject target = Find(words[1]);

@@ -1,4 +1,5 @@
 // Stands in for the game's scenes, which are not written: what Unity would find in each scene once loaded.
+using System.Reflection;
 using UnityEngine;
 
 public static class Scenes
@@ -31,7 +32,20 @@ public static class Scenes
 		GunModel gun = ItemsDataBase.Instance.GetEquipedGuns()[0];
 		manager.player.CurrentWeaponIndex.Set(1);
 		manager.player.CurrentWeaponAmmoCount.Set(gun == null ? 0 : gun.CurrentMaxAmmo);
+		if (tutorial) PlaceTutorialHud(level);
 		level.SetActive(true);
+	}
+
+	// The tutorial's own HUD: the UI prefab's Gaming widgets, copied, under a TotorialGamingUIState
+	// that takes the Gaming state's inspector values.
+	static void PlaceTutorialHud(GameObject level)
+	{
+		GameObject hud = Object.Instantiate(Resources.Load<GameObject>("UI/UI").transform.Find("Gaming").gameObject);
+		hud.transform.parent = level.transform;
+		GamingUIState gaming = hud.GetComponent<GamingUIState>();
+		TotorialGamingUIState state = hud.AddComponent<TotorialGamingUIState>();
+		foreach (FieldInfo field in typeof(GamingUIState).GetFields(BindingFlags.Instance | BindingFlags.Public)) field.SetValue(state, field.GetValue(gaming));
+		Object.DestroyImmediate(gaming);
 	}
 
 	static T CutScene<T>(GameObject level, string eventName) where T : AnimatorCutSceneEvent

@@ -8,6 +8,7 @@ public enum GameMap
 	Map03,
 	Map04,
 	Map05,
+	Map06,
 	Infinity01,
 	Infinity02
 }

@@ -60,7 +60,7 @@ public class SaleAddition
     {
         if (!IsPaid)
         {
-            UIMessage.ShowDropDownMessage("Sale-FirstPay");
+            UIMessage.ShowDropDownMessage("Sale-FirstPay", null, false);
         }
     }
 

@@ -14,6 +14,7 @@ public class TrialGunManager : MonoBehaviour
 	}
 
 	private TrialGunModel trialGun;
+	private bool ending;
 
 	public TrialGunModel TrialGun
 	{
@@ -23,8 +24,12 @@ public class TrialGunManager : MonoBehaviour
 			{
 				trialGun = Load();
 			}
-			if (trialGun.Date < (NetworkTime.UtcNow ?? DateTime.UtcNow))
+			if (trialGun.Date < (NetworkTime.UtcNow ?? DateTime.UtcNow) && !ending)
 			{
+				// The expired trial ends first, by its own rule: while it ends, it is still the one offered.
+				ending = true;
+				trialGun.RemainCount = 0;
+				ending = false;
 				trialGun = NewTrialGun();
 				Save();
 			}

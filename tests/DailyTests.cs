@@ -52,19 +52,6 @@ public class DailyTests : GameTest
 		}
 	}
 
-	static void NewReviews(bool oneOff)
-	{
-		GameObject go = new GameObject("Reviews");
-		go.SetActive(false);
-		ReviewsView view = go.AddComponent<ReviewsView>();
-		view.Min = 3;
-		view.Count = 5;
-		view.Days = 3;
-		view.BundleIdentifier = "com.example.game";
-		view.OneOff = oneOff;
-		go.SetActive(true);
-	}
-
 	static string Calls(string method)
 	{
 		return string.Join("\n", AndroidJavaObject.Calls.Where(c => c.Contains(method)));
@@ -79,16 +66,16 @@ public class DailyTests : GameTest
 			Boot();
 			Assert.True(Find("Daily").activeInHierarchy);
 			uint cash = GameController.PlayerCash;
-			Tap(panel + "Rewards/btnReceive", 0);
-			Assert.True(GameController.PlayerCash == cash + 100 && xDataPrefs.Get<int>("DailyRewards", "ReceiveDays") == 1);
-			Assert.Equal(0, xDataPrefs.Get<int>("DailyChallenge", "ReceiveDays"));
 			Tap(panel + "btnReceive", Engine.FrameTime);
-			Assert.Equal(cash + 200, GameController.PlayerCash);
+			Assert.Equal(cash + 100, GameController.PlayerCash);
 			Assert.True(Find(panel + "Days/Day1/SpriteReceived").activeSelf && !Find(panel + "Days/Day2/SpriteReceived").activeSelf);
 			Assert.Equal(Localization.Get("DC-btnAlreadyReceived"), Text(panel + "btnReceive/Label"));
 			Assert.Contains("05:29:5", Text(panel + "labRemainTime"));
 			Engine.Run(1f);
 			Assert.False(Find("Daily").activeSelf);
+			// The challenge panel has closed; the day's rewards on the main menu are still there.
+			Tap("MainMenu/Rewards/btnReceive", 0);
+			Assert.True(GameController.PlayerCash == cash + 200 && xDataPrefs.Get<int>("DailyRewards", "ReceiveDays") == 1);
 
 			// The next day, past day six: day seven gives diamonds and its item.
 			server.Now = Day.AddDays(1);
@@ -241,16 +228,21 @@ public class DailyTests : GameTest
 	}
 
 	[Fact]
-	public void RatePromptAsksOnTheConfiguredRunAndRatingEndsIt()
+	public void RatePromptOfTheShippedViewAsksOnItsMinthLaunchAndRatingEndsIt()
 	{
 		Boot();
-		NewReviews(false);
-		Reviews.Run();
-		Reviews.Run();
-		Assert.False(UIMessage.Instance.Conform.activeSelf);
+		for (int launch = 1; launch < Reviews.Singleton.Min; launch++)
+		{
+			Reviews.Run();
+			Assert.False(UIMessage.Instance.Conform.activeSelf);
+			Engine.Broadcast("OnApplicationQuit", null);
+			CopySave();
+			Engine.Reset();
+			Boot();
+		}
 		Reviews.Run();
 		Assert.Equal(Localization.Get("RateThisGame"), UIMessage.Instance.ConformLabel.text);
-		Assert.Contains("OpenURL http://play.google.com/store/apps/details?id=com.example.game", Log(UIMessage.Instance.OnConform));
+		Assert.Contains("OpenURL http://play.google.com/store/apps/details?id=" + Reviews.Singleton.BundleIdentifier, Log(UIMessage.Instance.OnConform));
 		Engine.Run(1f);
 		for (int i = 0; i < 10; i++) Reviews.Run();
 		Assert.False(UIMessage.Instance.Conform.activeSelf);
@@ -260,12 +252,11 @@ public class DailyTests : GameTest
 	public void RatePromptLaterAsksAfterTheSetDaysAndAOneOffCancelNeverAgain()
 	{
 		Boot();
-		NewReviews(true);
 		xDataPrefs.Set("Reviews", "flag", -1);
-		xDataPrefs.Set("Reviews", "time", DateTime.Now.AddDays(-2).ToString());
+		xDataPrefs.Set("Reviews", "time", DateTime.Now.AddDays(1 - Reviews.Singleton.Days).ToString());
 		Reviews.Run();
 		Assert.False(UIMessage.Instance.Conform.activeSelf);
-		xDataPrefs.Set("Reviews", "time", DateTime.Now.AddDays(-3).ToString());
+		xDataPrefs.Set("Reviews", "time", DateTime.Now.AddDays(-Reviews.Singleton.Days).ToString());
 		Reviews.Run();
 		Assert.True(UIMessage.Instance.Conform.activeSelf);
 		Answer(false);

@@ -34,7 +34,7 @@ public class DataTests : GameTest
 	public void GameMapDataBaseGroupsTheChaptersWithTheirUnlockIndexes()
 	{
 		GameMapDataBase db = GameMapDataBase.Instance;
-		Assert.Equal(new[] { 1, 2, 3, 4, 5 }, db.chapterMaps["Chapter1"].Select(m => m.UnLockIndex).OrderBy(i => i));
+		Assert.Equal(new[] { 1, 2, 3, 4, 5, 6 }, db.chapterMaps["Chapter1"].Select(m => m.UnLockIndex).OrderBy(i => i));
 		Assert.Equal(2, db.infinityChapterMaps["Infinity"].Count);
 		Assert.Equal(0, db.ChapterUnlockIndex["Chapter1"].CurrentUnlockIndex);
 		Assert.True(db.ChapterUnlockIndex.ContainsKey("Infinity"));

@@ -309,7 +309,7 @@ public class GunTests : GameTest
 	}
 
 	[Fact]
-	public void TrialGunIsATrialAbleGunNotBoughtKeptAcrossARestartAndReplacedOnceItsDayIsOver()
+	public void TrialGunIsATrialAbleGunNotBoughtKeptAcrossARestartAndEndedOnceItsDayIsOver()
 	{
 		Gun(ItemTypes.SniperRifle, "jjq06").IsPurchased = true;
 		TrialGunModel trial = TrialGunManager.Instance.TrialGun;
@@ -320,8 +320,13 @@ public class GunTests : GameTest
 		Assert.Equal(3, TrialGunManager.Instance.TrialGun.RemainCount);
 		Assert.Equal(trial.Date, TrialGunManager.Instance.TrialGun.Date);
 
+		// Tried and not bought: once its day is over, the gun equipped before it comes back.
+		GunModel before = ItemsDataBase.Instance.GetEquipedGuns()[(int)trial.Type];
+		TrialGunManager.Instance.TrialGun.PreviousEquiedID = before.ID;
+		ItemsDataBase.Instance.Equip(Gun(trial.Type, "cfq02"));
 		TrialGunManager.Instance.TrialGun.Date = DateTime.UtcNow.AddMinutes(-1);
 		Assert.Equal(1, TrialGunManager.Instance.TrialGun.RemainCount);
 		Assert.True(TrialGunManager.Instance.TrialGun.Date > DateTime.UtcNow);
+		Assert.Same(before, ItemsDataBase.Instance.GetEquipedGuns()[(int)trial.Type]);
 	}
 }

@@ -213,7 +213,7 @@ public class HelperTests : GameTest
 	{
 		HashSet<GameMap> maps = new HashSet<GameMap>();
 		for (int i = 0; i < 300; i++) maps.Add(GameController.RandomGameMap());
-		Assert.Equal(Enum.GetValues(typeof(GameMap)).Cast<GameMap>().Take(6), maps.OrderBy(m => m));
+		Assert.Equal(Enum.GetValues(typeof(GameMap)).Cast<GameMap>().SkipLast(1), maps.OrderBy(m => m));
 	}
 
 	[Fact]
@@ -282,7 +282,7 @@ public class HelperTests : GameTest
 		Engine.Step();
 		SaleAddition.IsPaid = false;
 		SaleAddition.FirstPay();
-		Assert.True(Find("Message/DropDown").activeSelf);
+		Assert.Equal(Localization.Get("Sale-FirstPay"), Shown("Message/DropDown/Label"));
 		Engine.Run(2.1f);
 		Assert.False(Find("Message/DropDown").activeSelf);
 		SaleAddition.IsPaid = true;

@@ -140,6 +140,27 @@ public class LevelTests : GameTest
 	}
 
 	[Fact]
+	public void ANewSaveClearsTheFirstFiveMapsInOrderByPlayAndOpensInfinity()
+	{
+		GameController.InfinityModeUnlocked = false;
+		foreach (GameMapModel map in GameMapDataBase.Instance.chapterMaps["Chapter1"].Where(m => m.UnLockIndex <= 5).OrderBy(m => m.UnLockIndex))
+		{
+			GamingManager level = Play(map.ID);
+			// Time-limited maps are waited out; on kill-count maps the C4 meets each wave.
+			for (int second = 0; second < 30 && !(level.Machine.currentState is GamingStateVictory); second++)
+			{
+				if (map.VictoryType == GameVictoryType.KillZombiesCount && Zombies().Any(z => z.CurrentHealth > 0)) Tap("Gaming/C4", Engine.FrameTime);
+				Engine.Run(1f);
+			}
+			Assert.Equal(map.UnLockIndex, GameController.ChapterUnlockIndex["Chapter1"].CurrentUnlockIndex);
+			Engine.Run(5f);
+			Tap("GameOver/Result/Continue");
+			Assert.IsType<MapUIState>(Screen);
+		}
+		Assert.True(GameController.InfinityModeUnlocked);
+	}
+
+	[Fact]
 	public void GatlingButtonGivesTheGatlingFor20Seconds()
 	{
 		Play("Map02");

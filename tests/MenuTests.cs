@@ -45,6 +45,20 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
+	public void TutorialPlaysUnderItsOwnHudWhichHidesAtItsVictoryForTheResults()
+	{
+		GameController.ShowToturial = true;
+		Boot();
+		Tap("MainMenu/SinglePlayer", 0.5f);
+		GameObject hud = UnityEngine.Object.FindObjectOfType<TotorialGamingUIState>().gameObject;
+		Assert.Equal(Stock("Xhp02").ToString(), hud.transform.Find("C4/Stock").GetComponent<UILabel>().text);
+		Engine.Run(5f);
+		Assert.False(hud.activeSelf);
+		Assert.IsType<GameOverUIState>(Screen);
+		Assert.False(GameController.ShowToturial);
+	}
+
+	[Fact]
 	public void SinglePlayerListsTheChapterOpensTheUnlockedBriefingAndGoesOnToTheGuns()
 	{
 		Boot();
@@ -74,13 +88,16 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void InfinityWhileLockedAlertsItsTextAndOkClosesIt()
+	public void InfinityWhileLockedAlertsItsTextAndOkClosesItOnceShown()
 	{
 		GameController.InfinityModeUnlocked = false;
 		Boot();
-		Tap("MainMenu/Infinity");
+		Tap("MainMenu/Infinity", 0.2f);
 		Assert.IsType<MainMenuUIState>(Screen);
 		Assert.Equal(Localization.Get("msg-infinitymode-locked"), Text("Message/Alert/Label"));
+		// While the alert fades in, the UI camera takes no input.
+		Tap("Message/Alert/OK", 0.5f);
+		Assert.True(Find("Message/Alert").activeSelf);
 		Tap("Message/Alert/OK");
 		Assert.False(Find("Message/Alert").activeSelf);
 	}

@@ -111,6 +111,9 @@ public class StoreTests : GameTest
 		SaleAddition.ChangePack();
 		SaleAddition.ChangePack();
 		Assert.Equal(IAPSKU.SalePack2, SaleAddition.ShowPack());
+		// A tap on each sale button is logged.
+		Assert.Contains("Click Button {Button Name=Sale Package}", Log(() => Tap("Sale/Monitor")));
+		Assert.Contains("Click Button {Button Name=SaleAWPPack}", Log(() => Tap("Sale/SaleAWP/AWPButton")));
 	}
 
 	[Fact]

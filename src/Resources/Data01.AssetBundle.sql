@@ -5,9 +5,10 @@ CREATE TABLE GameMap (ID TEXT, Chapter TEXT, UnLockIndex INTEGER, VictoryType TE
 INSERT INTO GameMap VALUES
 ('Map01', 'Chapter1', 1, 'TimeLimited', 10, 100, '', 'desc-Map01', 'chat-Map01', 'mission-time', 'lose-safehouse'),
 ('Map02', 'Chapter1', 2, 'KillZombiesCount', 3, 120, 'jjq06', 'desc-Map02', 'chat-Map02', 'mission-kill', 'lose-safehouse'),
-('Map03', 'Chapter1', 3, 'ReachTargetPosition', 20, 150, '', 'desc-Map03', 'chat-Map03', 'mission-reach', 'lose-car'),
+('Map03', 'Chapter1', 6, 'ReachTargetPosition', 20, 150, '', 'desc-Map03', 'chat-Map03', 'mission-reach', 'lose-car'),
 ('Map04', 'Chapter1', 4, 'KillZombiesCount', 5, 180, 'cfq02', 'desc-Map04', 'chat-Map04', 'mission-kill', 'lose-safehouse'),
 ('Map05', 'Chapter1', 5, 'TimeLimited', 20, 200, '', 'desc-Map05', 'chat-Map05', 'mission-time', 'lose-safehouse'),
+('Map06', 'Chapter1', 3, 'TimeLimited', 15, 150, '', 'desc-Map06', 'chat-Map06', 'mission-time', 'lose-safehouse'),
 ('Infinity01', 'Infinity', 1, 'Infinity', 0, 0, '', 'desc-Infinity01', 'chat-Infinity01', 'mission-infinity', 'lose-safehouse'),
 ('Infinity02', 'Infinity', 2, 'Infinity', 0, 0, 'hjt04', 'desc-Infinity02', 'chat-Infinity02', 'mission-infinity', 'lose-safehouse');
 
@@ -38,6 +39,10 @@ CREATE TABLE Map05Wave (WaveID INTEGER, Duration REAL, WaveDescription TEXT);
 INSERT INTO Map05Wave VALUES (1, 10, 'First zombies'), (2, 10, 'A survivor');
 CREATE TABLE Map05Spawn (WaveID INTEGER, "Index" INTEGER, Duration REAL, EnemyName TEXT, EnemyCount INTEGER);
 INSERT INTO Map05Spawn VALUES (1, 1, 1, 'Zombie01', 2), (2, 1, 1, 'Survivor01', 1), (2, 2, 1, 'Zombie02', 2);
+CREATE TABLE Map06Wave (WaveID INTEGER, Duration REAL, WaveDescription TEXT);
+INSERT INTO Map06Wave VALUES (1, 10, 'First zombies'), (2, 10, 'Runners');
+CREATE TABLE Map06Spawn (WaveID INTEGER, "Index" INTEGER, Duration REAL, EnemyName TEXT, EnemyCount INTEGER);
+INSERT INTO Map06Spawn VALUES (1, 1, 1, 'Zombie01', 2), (2, 1, 1, 'Zombie02', 2);
 CREATE TABLE Infinity01Wave (WaveID INTEGER, Duration REAL, WaveDescription TEXT);
 INSERT INTO Infinity01Wave VALUES (1, 10, 'First zombies'), (2, 10, 'Runners');
 CREATE TABLE Infinity01Spawn (WaveID INTEGER, "Index" INTEGER, Duration REAL, EnemyName TEXT, EnemyCount INTEGER);
