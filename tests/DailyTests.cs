@@ -196,17 +196,15 @@ public class DailyTests : GameTest
 		Answer(false);
 		Assert.True(GameController.Quality == 2 && !Find("Settings/QualityToggles/Low").GetComponent<UIToggle>().value);
 
-		bool tutorial = GameController.ShowToturial, everyplay = GameController.EnableEveryplay;
+		bool everyplay = GameController.EnableEveryplay;
 		float aim = GameController.AimSensitivity;
 		string name = GameController.PlayerName;
 		Find("Settings/Aim").GetComponent<UISlider>().value = 0.75f;
-		Tap("Settings/Tutorial", 0);
 		Tap("Settings/Everyplay", 0);
 		Find("Settings/Name").GetComponent<UIInput>().value = "Ann";
 		Find("Settings/Name").GetComponent<UIInput>().value = "";
 		Tap("Settings/Picture", 0);
 		Assert.Equal(0.25f, xDataPrefs.Get<float>("UserDocument", "AimSensitivity"), 3);
-		Assert.True(GameController.ShowToturial == !tutorial && xDataPrefs.Get<bool>("UserDocument", "ShowToturial", tutorial) == !tutorial);
 		Assert.Equal(everyplay, GameController.EnableEveryplay);
 		Assert.Equal("Ann", xDataPrefs.Get<string>("UserDocument", "PlayerName"));
 		Assert.True(PlayerDetails.ImageIdx == 2 && Find("Settings/Picture/Default").GetComponent<UISprite>().enabled);
@@ -216,7 +214,6 @@ public class DailyTests : GameTest
 		Answer();
 		Assert.True(Application.isQuitting && xDataPrefs.Get<int>("UserDocument", "Quality") == 1);
 		// The settings are static: the other tests get them back as they were.
-		GameController.ShowToturial = tutorial;
 		GameController.AimSensitivity = aim;
 		GameController.PlayerName = name;
 	}

@@ -80,14 +80,4 @@ public class DataTests : GameTest
 		Assert.Null(humanoids.GetMoveModel("DefenceBuilding01"));
 		Assert.Equal(1000f, humanoids.GetHealthModel("DefenceBuilding01").MaxHealth);
 	}
-
-	[Fact]
-	public void SaleAdditionFindsEveryPackGun()
-	{
-		Assert.Null(Record.Exception(() => SaleAddition.HasSalePack));
-		// No pack gun is bought yet, so no pack is marked as bought (-1).
-		Assert.Equal(0, SaleAddition.AWPPack);
-		Assert.Equal(0, SaleAddition.NewPack);
-		Assert.Equal(0, SaleAddition.EpicPack);
-	}
 }

@@ -17,8 +17,8 @@ public class ProfileTests : GameTest
 
 		Assert.Equal(GameController.PlayerCash, (uint)(xDataPrefs.Get<ulong>("UserDocument", "PlayerCash", 0UL) >> 8));
 		Assert.Equal(GameController.PlayerDiamond, (uint)(xDataPrefs.Get<ulong>("UserDocument", "PlayerDiamond", 0UL) >> 8));
-		Assert.Equal(GameController.PlayerExp, (uint)(xDataPrefs.Get<ulong>("UserDocument", "PlayerExp", 0UL) >> 8));
 		uint exp = (uint)(xDataPrefs.Get<ulong>("UserDocument", "PlayerExp", 0UL) >> 8);
+		Assert.Equal(GameController.PlayerExp, exp);
 		Assert.InRange(exp, GameController.LevelExp(GameController.PlayerLevel), GameController.LevelExp(GameController.PlayerLevel + 1) - 1);
 	}
 

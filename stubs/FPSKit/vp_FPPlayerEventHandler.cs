@@ -10,7 +10,6 @@ public class vp_FPPlayerEventHandler : MonoBehaviour
 	public vp_Value<int> CurrentWeaponIndex = new vp_Value<int>();
 	public vp_Value<int> CurrentWeaponAmmoCount = new vp_Value<int>();
 	public vp_Value<float> ScopeMagnification = new vp_Value<float>();
-	public vp_Message SniperWeaponMove = new vp_Message();
 	public vp_Message RefreshWaring = new vp_Message();
 	public vp_Attempt AddItem = new vp_Attempt();
 	public vp_Attempt RemoveItem = new vp_Attempt();

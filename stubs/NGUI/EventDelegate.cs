@@ -20,12 +20,6 @@ public class EventDelegate
 		mCallback = call;
 	}
 
-	public EventDelegate(MonoBehaviour target, string methodName)
-	{
-		this.target = target;
-		this.methodName = methodName;
-	}
-
 	public bool Execute()
 	{
 		if (mCallback != null)
@@ -89,10 +83,5 @@ public class EventDelegate
 	{
 		list.Clear();
 		return Add(list, callback);
-	}
-
-	public static bool Remove(List<EventDelegate> list, Callback callback)
-	{
-		return list.RemoveAll(d => d != null && d.mCallback == callback) > 0;
 	}
 }

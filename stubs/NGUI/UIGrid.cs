@@ -1,8 +1,7 @@
-// Stand-in for NGUI's UIGrid: lays its children out in fixed-size cells.
-using System.Collections.Generic;
+// Stand-in for NGUI's UIGrid: lays its children out in fixed-size cells (UITable's repositioning).
 using UnityEngine;
 
-public class UIGrid : UIWidgetContainer
+public class UIGrid : UITable
 {
 	public enum Arrangement
 	{
@@ -13,28 +12,9 @@ public class UIGrid : UIWidgetContainer
 	public Arrangement arrangement = Arrangement.Horizontal;
 	public float cellWidth = 200f;
 	public float cellHeight = 200f;
-	public bool sorted;
-	public bool hideInactive = true;
-	public bool repositionNow;
 
-	void Start()
+	protected override Vector3 Step(Transform child)
 	{
-		Reposition();
-	}
-
-	void Update()
-	{
-		if (repositionNow) Reposition();
-	}
-
-	public void Reposition()
-	{
-		repositionNow = false;
-		List<Transform> list = NGUITools.GetChildren(transform, hideInactive, sorted);
-		for (int i = 0; i < list.Count; i++)
-		{
-			float z = list[i].localPosition.z;
-			list[i].localPosition = arrangement == Arrangement.Horizontal ? new Vector3(cellWidth * i, 0f, z) : new Vector3(0f, -cellHeight * i, z);
-		}
+		return arrangement == Arrangement.Horizontal ? new Vector3(cellWidth, 0f, 0f) : new Vector3(0f, -cellHeight, 0f);
 	}
 }

@@ -1,11 +1,9 @@
-// Stand-in for NGUI's UITable: lays its children out in rows and columns by their widget sizes.
-using System.Collections.Generic;
+// Stand-in for NGUI's UITable: lays its children out in a row by their widget sizes. UIGrid repositions
+// through it, with its own cells.
 using UnityEngine;
 
 public class UITable : UIWidgetContainer
 {
-	public int columns;
-	public Vector2 padding = Vector2.zero;
 	public bool sorted;
 	public bool hideInactive = true;
 	public bool repositionNow;
@@ -23,20 +21,17 @@ public class UITable : UIWidgetContainer
 	public void Reposition()
 	{
 		repositionNow = false;
-		List<Transform> list = NGUITools.GetChildren(transform, hideInactive, sorted);
-		float x = 0f, y = 0f, rowHeight = 0f;
-		for (int i = 0; i < list.Count; i++)
+		Vector3 next = Vector3.zero;
+		foreach (Transform t in NGUITools.GetChildren(transform, hideInactive, sorted))
 		{
-			if (columns > 0 && i > 0 && i % columns == 0)
-			{
-				x = 0f;
-				y -= rowHeight + padding.y;
-				rowHeight = 0f;
-			}
-			UIWidget w = list[i].GetComponentInChildren<UIWidget>();
-			list[i].localPosition = new Vector3(x, y, list[i].localPosition.z);
-			x += (w != null ? w.width : 0) + padding.x;
-			rowHeight = Mathf.Max(rowHeight, w != null ? w.height : 0);
+			t.localPosition = new Vector3(next.x, next.y, t.localPosition.z);
+			next += Step(t);
 		}
+	}
+
+	protected virtual Vector3 Step(Transform child)
+	{
+		UIWidget w = child.GetComponentInChildren<UIWidget>();
+		return new Vector3(w != null ? w.width : 0, 0f, 0f);
 	}
 }

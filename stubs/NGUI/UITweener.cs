@@ -61,8 +61,6 @@ public abstract class UITweener : MonoBehaviour
 		get { return amountPerDelta < 0f ? AnimationOrTween.Direction.Reverse : AnimationOrTween.Direction.Forward; }
 	}
 
-	public GameObject cachedGameObject { get { return gameObject; } }
-
 	public Transform cachedTransform { get { return transform; } }
 
 	void Start()

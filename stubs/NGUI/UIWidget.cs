@@ -1,12 +1,10 @@
-// Stand-in for NGUI's UIWidget: colour, alpha, size and depth of a drawn element.
+// Stand-in for NGUI's UIWidget: colour, alpha and size of a drawn element.
 using UnityEngine;
 
 public class UIWidget : UIRect
 {
 	public Color color = Color.white;
 	public int width = 100;
-	public int height = 100;
-	public int depth;
 	UIPanel mPanel;
 
 	public override float alpha

@@ -5,8 +5,6 @@ namespace HutongGames.PlayMaker
 {
 	public abstract class NamedVariable
 	{
-		public string Name;
-		public bool UseVariable;
 		public bool IsNone;
 	}
 
@@ -19,7 +17,6 @@ namespace HutongGames.PlayMaker
 	public class FsmInt : NamedVariable
 	{
 		public int Value;
-		public static implicit operator FsmInt(int value) { return new FsmInt { Value = value }; }
 	}
 
 	public class FsmBool : NamedVariable

@@ -25,11 +25,6 @@ public class PlayMakerFSM : MonoBehaviour
 		set { Fsm.Name = value; }
 	}
 
-	public void SendEvent(string eventName)
-	{
-		Fsm.Event(eventName);
-	}
-
 	public void RunAction(FsmStateAction action)
 	{
 		action.Fsm = Fsm;

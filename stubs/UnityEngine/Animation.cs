@@ -10,11 +10,6 @@ namespace UnityEngine
 		public int nameHash;
 		public float normalizedTime;
 		public float length;
-
-		public bool IsName(string name)
-		{
-			return Animator.StringToHash(name) == nameHash;
-		}
 	}
 
 	public class Animator : Behaviour
@@ -57,11 +52,6 @@ namespace UnityEngine
 			stamp = Time.time;
 		}
 
-		public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity)
-		{
-			Play(StringToHash(stateName), layer, normalizedTime);
-		}
-
 		public void Update(float deltaTime)
 		{
 			Advance(deltaTime);
@@ -83,7 +73,6 @@ namespace UnityEngine
 		}
 
 		public void SetFloat(int id, float value) { parameters[id] = value; }
-		public void SetFloat(string name, float value) { SetFloat(StringToHash(name), value); }
 		public void SetBool(int id, bool value) { parameters[id] = value ? 1f : 0f; }
 		public void SetBool(string name, bool value) { SetBool(StringToHash(name), value); }
 		public void SetTrigger(int id) { parameters[id] = 1f; }
@@ -107,8 +96,6 @@ namespace UnityEngine
 		}
 
 		public float GetFloat(string name) { return GetFloat(StringToHash(name)); }
-		public bool GetBool(int id) { return GetFloat(id) != 0f; }
-		public bool GetBool(string name) { return GetFloat(name) != 0f; }
 	}
 
 	public class AnimationClip : Object
@@ -121,9 +108,6 @@ namespace UnityEngine
 		public AnimationClip clip;
 		public float normalizedTime;
 		public float speed = 1f;
-
-		public string name { get { return clip.name; } }
-		public float length { get { return clip.length; } }
 	}
 
 	public class Animation : Behaviour, IEnumerable

@@ -1,5 +1,5 @@
-// Stand-in for Unity's player loop: the frame loop with its messages, coroutines, invokes,
-// delayed destruction and scene loading. The host (or a test) calls Engine.Step to run a frame.
+// Stand-in for Unity's player loop: the frame loop with its messages, coroutines, delayed
+// destruction and scene loading. The host (or a test) calls Engine.Step to run a frame.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -37,16 +37,8 @@ namespace UnityEngine
 				if (!b.started && b.awoken && b.isActiveAndEnabled && !b.destroyed) { b.started = true; Call(b, "Start", null); }
 			foreach (Behaviour b in LiveBehaviours()) if (b.isActiveAndEnabled && !b.destroyed) Call(b, "Update", null);
 			foreach (MonoBehaviour b in LiveBehaviours().OfType<MonoBehaviour>())
-			{
 				foreach (Coroutine co in b.coroutines.ToArray())
 					if (!b.destroyed && b.gameObject.activeInHierarchy && b.coroutines.Contains(co) && Ready(co.waitingOn)) Resume(co);
-				foreach (var inv in b.invokes.ToArray())
-				{
-					if (b.destroyed || !b.isActiveAndEnabled || inv.Value[0] > Time.time || !b.invokes.Contains(inv)) continue;
-					if (inv.Value[1] < 0f) b.invokes.Remove(inv); else inv.Value[0] += Math.Max(inv.Value[1], FrameTime);
-					Call(b, inv.Key, null);
-				}
-			}
 			foreach (Behaviour b in LiveBehaviours()) if (b.isActiveAndEnabled && !b.destroyed) Call(b, "LateUpdate", null);
 			foreach (Behaviour b in LiveBehaviours()) if (b.isActiveAndEnabled && !b.destroyed) Call(b, "OnGUI", null);
 			foreach (var d in delayedDestroys.Where(d => d.Key <= Time.time).ToArray())
@@ -105,7 +97,6 @@ namespace UnityEngine
 			foreach (GameObject go in gameObjects.ToArray())
 				if (!go.destroyed && go.transform.parent == null && !go.keepOnLoad) DestroyNow(go);
 			Application.loadedLevelName = name;
-			Time.levelLoadTime = Time.time;
 			if (SceneLoader != null) SceneLoader(name);
 			Broadcast("OnLevelWasLoaded", 0);
 		}
@@ -240,7 +231,6 @@ namespace UnityEngine
 
 	public class YieldInstruction { }
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
 	public sealed class WaitForSeconds : YieldInstruction
 	{
 		internal float seconds, until;
@@ -250,7 +240,5 @@ namespace UnityEngine
 	{
 		public bool isDone { get; internal set; }
 		public float progress { get; internal set; }
-		public bool allowSceneActivation { get; set; } = true;
-		public int priority { get; set; }
 	}
 }

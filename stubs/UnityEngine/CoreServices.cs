@@ -1,6 +1,6 @@
 // Stand-in for Unity's static services: Time (a fixed simulated step), Random, Debug (to stdout),
-// Application (scenes through Engine), PlayerPrefs (saved under GAME_DATA_DIR), Screen, Input,
-// SystemInfo and QualitySettings.
+// Application (scenes through Engine), PlayerPrefs (saved under GAME_DATA_DIR), Screen, Input and
+// QualitySettings.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -15,12 +15,8 @@ namespace UnityEngine
 		public static float unscaledTime { get; private set; }
 		public static float unscaledDeltaTime { get; private set; }
 		public static float realtimeSinceStartup { get { return unscaledTime; } }
-		public static float timeSinceLevelLoad { get { return time - levelLoadTime; } }
-		public static float fixedDeltaTime { get; set; } = 0.02f;
-		public static float smoothDeltaTime { get { return deltaTime; } }
 		public static float timeScale { get; set; } = 1f;
 		public static int frameCount { get; private set; }
-		internal static float levelLoadTime;
 
 		internal static void Advance(float step)
 		{
@@ -32,7 +28,7 @@ namespace UnityEngine
 		}
 		internal static void Reset()
 		{
-			time = deltaTime = unscaledTime = unscaledDeltaTime = levelLoadTime = 0f;
+			time = deltaTime = unscaledTime = unscaledDeltaTime = 0f;
 			timeScale = 1f;
 			frameCount = 0;
 		}
@@ -41,45 +37,25 @@ namespace UnityEngine
 	public static class Random
 	{
 		static System.Random rng = new System.Random();
-		public static int seed { set { rng = new System.Random(value); } }
 		public static float value { get { return (float)rng.NextDouble(); } }
 		public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
 		public static float Range(float min, float max) { return min + (max - min) * value; }
 		public static Quaternion rotation { get { return Quaternion.Euler(Range(0f, 360f), Range(0f, 360f), Range(0f, 360f)); } }
-		public static Vector3 insideUnitSphere { get { return onUnitSphere * value; } }
-		public static Vector3 onUnitSphere { get { return new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f)).normalized; } }
-		public static Vector2 insideUnitCircle { get { float a = Range(0f, 6.2831853f), r = value; return new Vector2(Mathf.Cos(a) * r, Mathf.Sin(a) * r); } }
 	}
 
 	public static class Debug
 	{
-		public static bool isDebugBuild { get { return true; } }
 		public static void Log(object message) { Console.WriteLine(message); }
-		public static void Log(object message, Object context) { Log(message); }
-		public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
 		public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
-		public static void LogWarning(object message, Object context) { LogWarning(message); }
 		public static void LogError(object message) { Console.WriteLine("Error: " + message); }
 		public static void LogError(object message, Object context) { LogError(message); }
 		public static void LogException(Exception exception) { Console.WriteLine("Exception: " + exception); }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color = default(Color), float duration = 0f) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color = default(Color), float duration = 0f) { }
-		public static void Break() { }
 	}
-
-	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer, WP8Player }
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
 	public static class Application
 	{
 		public static string loadedLevelName { get; internal set; } = "";
 		public static int targetFrameRate { get; set; } = -1;
-		public static bool runInBackground { get; set; }
-		public static bool isEditor { get { return false; } }
-		public static bool isPlaying { get { return true; } }
-		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-		public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
-		public static string dataPath { get { return AppContext.BaseDirectory; } }
 		public static string persistentDataPath
 		{
 			get
@@ -135,13 +111,8 @@ namespace UnityEngine
 
 		public static int GetInt(string key, int defaultValue = 0) { JsonElement e; return Values.TryGetValue(key, out e) && e.ValueKind == JsonValueKind.Number ? (int)e.GetDouble() : defaultValue; }
 		public static float GetFloat(string key, float defaultValue = 0f) { JsonElement e; return Values.TryGetValue(key, out e) && e.ValueKind == JsonValueKind.Number ? (float)e.GetDouble() : defaultValue; }
-		public static string GetString(string key, string defaultValue = "") { JsonElement e; return Values.TryGetValue(key, out e) && e.ValueKind == JsonValueKind.String ? e.GetString() : defaultValue; }
 		public static void SetInt(string key, int value) { Put(key, value); }
 		public static void SetFloat(string key, float value) { Put(key, value); }
-		public static void SetString(string key, string value) { Put(key, value); }
-		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-		public static void DeleteKey(string key) { Values.Remove(key); Save(); }
-		public static void DeleteAll() { Values.Clear(); Save(); }
 		public static void Save() { File.WriteAllText(FilePath, JsonSerializer.Serialize(Values)); }
 	}
 
@@ -149,35 +120,19 @@ namespace UnityEngine
 	{
 		public static int width { get; set; } = 1280;
 		public static int height { get; set; } = 720;
-		public static float dpi { get { return 320f; } }
 		public static int sleepTimeout { get; set; }
 		public static bool lockCursor { get; set; }
-		public static void SetResolution(int w, int h, bool fullscreen) { width = w; height = h; }
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-
-	public struct Touch
-	{
-		public int fingerId;
-		public Vector2 position;
-		public Vector2 deltaPosition;
-		public TouchPhase phase;
-	}
+	public struct Touch { }
 
 	// The touch screen is the NGUI replacement's; this keyboard only knows the keys a host or test lets go of.
 	public static class Input
 	{
 		internal static readonly HashSet<KeyCode> keysUp = new HashSet<KeyCode>();
 		public static Touch[] touches { get { return new Touch[0]; } }
-		public static int touchCount { get { return 0; } }
-		public static Vector3 mousePosition { get { return Vector3.zero; } }
 		public static bool GetMouseButtonDown(int button) { return false; }
-		public static bool GetMouseButton(int button) { return false; }
-		public static bool GetMouseButtonUp(int button) { return false; }
 		public static bool GetKeyUp(KeyCode key) { return keysUp.Contains(key); }
-		public static bool GetKeyDown(KeyCode key) { return false; }
-		public static bool GetKey(KeyCode key) { return false; }
 		// Lets go of a key: GetKeyUp answers true for the next frame.
 		public static void ReleaseKey(KeyCode key)
 		{
@@ -187,19 +142,10 @@ namespace UnityEngine
 		}
 	}
 
-	public static class SystemInfo
-	{
-		public static string deviceUniqueIdentifier { get { return "local-device"; } }
-		public static string deviceModel { get { return "stand-in"; } }
-		public static int systemMemorySize { get { return 2048; } }
-	}
-
 	public static class QualitySettings
 	{
 		static int level = 2;
-		public static string[] names { get { return new[] { "Low", "Medium", "High" }; } }
 		public static int GetQualityLevel() { return level; }
-		public static void SetQualityLevel(int index) { level = index; }
 		public static void SetQualityLevel(int index, bool applyExpensiveChanges) { level = index; }
 	}
 }

@@ -88,11 +88,7 @@ namespace UnityEngine
 
 	public class Collision
 	{
-		public Collider collider;
 		public Vector3 relativeVelocity;
-
-		public GameObject gameObject { get { return collider != null ? collider.gameObject : null; } }
-		public Transform transform { get { return collider != null ? collider.transform : null; } }
 	}
 
 	public static class Physics

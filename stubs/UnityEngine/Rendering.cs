@@ -1,20 +1,10 @@
 // Stand-in for Unity's rendering types (Camera, Shader, textures, materials, render settings,
-// lights, renderers, terrain, particles, GUIText): they hold their values and draw nothing.
+// terrain, particles, GUIText): they hold their values and draw nothing.
 namespace UnityEngine
 {
 	public class Camera : Behaviour
 	{
 		public float depth;
-	}
-
-	public class Light : Behaviour
-	{
-	}
-
-	public class Renderer : Component
-	{
-		public bool enabled = true;
-		public Material material = new Material();
 	}
 
 	public class Shader : Object
@@ -85,7 +75,6 @@ namespace UnityEngine
 
 	public class GUIText : GUIElement
 	{
-		public string text = "";
 		public Material material = new Material();
 	}
 }
