@@ -9,34 +9,29 @@ namespace HutongGames.PlayMaker
 
 	public class ActionCategoryAttribute : Attribute
 	{
-		public string Category;
-		public ActionCategoryAttribute(string category) { Category = category; }
-		public ActionCategoryAttribute(ActionCategory category) { Category = category.ToString(); }
+		public ActionCategoryAttribute(string category) { }
+		public ActionCategoryAttribute(ActionCategory category) { }
 	}
 
 	public class TooltipAttribute : Attribute
 	{
-		public string Text;
-		public TooltipAttribute(string text) { Text = text; }
+		public TooltipAttribute(string text) { }
 	}
 
 	public class UIHintAttribute : Attribute
 	{
-		public UIHint Hint;
-		public UIHintAttribute(UIHint hint) { Hint = hint; }
+		public UIHintAttribute(UIHint hint) { }
 	}
 
 	public class RequiredFieldAttribute : Attribute { }
 
 	public class CheckForComponentAttribute : Attribute
 	{
-		public Type Type;
-		public CheckForComponentAttribute(Type type) { Type = type; }
+		public CheckForComponentAttribute(Type type) { }
 	}
 
 	public class ObjectTypeAttribute : Attribute
 	{
-		public Type ObjectType;
-		public ObjectTypeAttribute(Type objectType) { ObjectType = objectType; }
+		public ObjectTypeAttribute(Type objectType) { }
 	}
 }

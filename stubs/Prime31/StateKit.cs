@@ -34,7 +34,6 @@ namespace Prime31.StateKit
 
 		public SKState<T> currentState { get { return _currentState; } }
 		public SKState<T> previousState { get; private set; }
-		public float elapsedTimeInState { get; private set; }
 
 		public SKStateMachine(T context, SKState<T> initialState)
 		{
@@ -52,7 +51,6 @@ namespace Prime31.StateKit
 
 		public void update(float deltaTime)
 		{
-			elapsedTimeInState += deltaTime;
 			_currentState.reason();
 			_currentState.update(deltaTime);
 		}
@@ -66,7 +64,6 @@ namespace Prime31.StateKit
 			previousState = _currentState;
 			_currentState = _states[typeof(R)];
 			_currentState.begin();
-			elapsedTimeInState = 0;
 
 			if (onStateChanged != null)
 				onStateChanged();

@@ -16,7 +16,6 @@ namespace UnityEngine
 		public static float unscaledDeltaTime { get; private set; }
 		public static float realtimeSinceStartup { get { return unscaledTime; } }
 		public static float timeScale { get; set; } = 1f;
-		public static int frameCount { get; private set; }
 
 		internal static void Advance(float step)
 		{
@@ -24,13 +23,11 @@ namespace UnityEngine
 			unscaledTime += step;
 			deltaTime = step * timeScale;
 			time += deltaTime;
-			frameCount++;
 		}
 		internal static void Reset()
 		{
 			time = deltaTime = unscaledTime = unscaledDeltaTime = 0f;
 			timeScale = 1f;
-			frameCount = 0;
 		}
 	}
 

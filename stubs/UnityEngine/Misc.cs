@@ -41,12 +41,7 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public class RequireComponent : Attribute
 	{
-		public Type m_Type0;
-
-		public RequireComponent(Type requiredComponent)
-		{
-			m_Type0 = requiredComponent;
-		}
+		public RequireComponent(Type requiredComponent) { }
 	}
 
 	public class AddComponentMenu : Attribute
