@@ -51,13 +51,12 @@ public class AnimatorCutSceneEvent : AbstractCutSceneEvent {
     }
 
     /// <summary>
-    /// This ignores nameHash and value and always restarts the event state, even when called with
-    /// DefaultState.
+    /// Restarts each sub animator in the nameHash state; value is not used.
     /// </summary>
     protected override void SetSubAnimators(Animator[] animaotrs, int nameHash, bool value) {
         if (animaotrs != null) {
             for (int i = 0; i < animaotrs.Length; i++) {
-                animaotrs[i].Play(StateHash, 0, 0f);
+                animaotrs[i].Play(nameHash, 0, 0f);
                 animaotrs[i].Update(0);
             }
         }

@@ -44,6 +44,7 @@ public class BehaviorDamageHandler : MonoBehaviour {
     public Animator animator { get; private set; }
 
     private bool isActive;
+    private bool isCounted;
 
     private bool reset;
 
@@ -181,10 +182,10 @@ public class BehaviorDamageHandler : MonoBehaviour {
             m_Rigidbody.angularVelocity = Vector3.zero;
             m_Rigidbody.velocity = Vector3.zero;
         }
-        // Only zombies are counted. OnDisable undoes this, so every Reset should be matched by one
-        // disable.
+        // Only zombies are counted. The next OnDisable undoes this once.
         if (zombie != null) {
             GamingManager.CharactorsCount += 1;
+            isCounted = true;
         }
         isActive = true;
         reset = false;
@@ -201,8 +202,9 @@ public class BehaviorDamageHandler : MonoBehaviour {
         // This writes the field directly so that the health event and the Dead FSM event do not
         // fire on disable.
         currentHealth = 0;
-        if(zombie != null){
+        if(zombie != null && isCounted){
             GamingManager.CharactorsCount -= 1;
+            isCounted = false;
         }
     }
 

@@ -140,16 +140,23 @@ public class CameraFade : MonoBehaviour
         if ((fadeDirection == -1 && currentAlpha > targetAlpha) ||  //fading in 
              (fadeDirection == +1 && currentAlpha < targetAlpha))  //fading out
         {
-            // Uses NGUI's RealTime rather than game time for each step. The clamp keeps an
-            // overshooting last frame inside 0..1.
-            currentAlpha += fadeDirection * alphaDifference * (RealTime.deltaTime / currentDuration);
+            // Uses NGUI's RealTime rather than game time, one step a frame on its repaint event
+            // (OnGUI also runs for layout and input). The clamp keeps an overshooting last frame
+            // inside 0..1.
+            if (Event.current.type == EventType.Repaint)
+            {
+                currentAlpha += fadeDirection * alphaDifference * (RealTime.deltaTime / currentDuration);
+            }
             currentAlpha = Mathf.Clamp01(currentAlpha);
         }
         else
         {
+            // The callback runs once; it is cleared first, so it may start another fade.
             if (onFadeComplete != null)
             {
-                onFadeComplete();
+                Action complete = onFadeComplete;
+                onFadeComplete = null;
+                complete();
             }
 
 
@@ -165,7 +172,7 @@ public class CameraFade : MonoBehaviour
 
         if (currentAlpha > 0)
         {
-            GUI.depth = 0;
+            GUI.depth = guiDepth;
             // The tint is restored so GUI drawn after this is not faded too.
             Color oldColor = GUI.color;
             GUI.color = new Color(1f, 1f, 1f, currentAlpha);

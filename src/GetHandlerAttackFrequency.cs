@@ -13,7 +13,7 @@ public class GetHandlerAttackFrequency : HutongGames.PlayMaker.FsmStateAction {
 		// The handler is looked up once per action instance and reused on later entries.
 		if (handler == null)
 		{
-			handler = GamingManager.Instance.GameObjectBehaviorHandlers[Owner];
+			GamingManager.Instance.GameObjectBehaviorHandlers.TryGetValue(Owner, out handler);
 		}
 		
 		if (handler != null)

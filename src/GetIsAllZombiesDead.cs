@@ -7,7 +7,8 @@ public class GetIsAllZombiesDead : HutongGames.PlayMaker.FsmStateAction
 	public HutongGames.PlayMaker.FsmEvent NotAllDeadEvent;
 	public override void OnEnter ()
 	{
-		// Only handlers with a zombie count; no event is sent when all are dead or none exist.
+		// Only handlers with a zombie count; the event is sent once for the first living zombie,
+		// and not when all are dead or none exist.
 		foreach (var item in GamingManager.Instance.GameObjectBehaviorHandlers.Values)
 		{
 			if (item.zombie != null)
@@ -15,6 +16,7 @@ public class GetIsAllZombiesDead : HutongGames.PlayMaker.FsmStateAction
 				if (item.CurrentHealth > 0)
 				{
 					Fsm.Event(NotAllDeadEvent);
+					break;
 				}
 			}
 		}

@@ -13,7 +13,7 @@ public class HandlerAttackTarget : HutongGames.PlayMaker.FsmStateAction
 		// The owner's handler is looked up on first entry and reused for later entries.
 		if (handler == null)
 		{
-			handler = GamingManager.Instance.GameObjectBehaviorHandlers[Owner];
+			GamingManager.Instance.GameObjectBehaviorHandlers.TryGetValue(Owner, out handler);
 		}
 		
 		if (target != null && handler != null)

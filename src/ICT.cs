@@ -131,9 +131,8 @@ public class ICT
         {
             return;
         }
-        // Start on a running timer, including a paused one, does nothing; Enabled only checks
-        // start. The resume branch below is reached only through Stop, which clears isPause first.
-        if (!Enabled)
+        // Start on a running timer does nothing; on a paused one it resumes.
+        if (!Enabled || isPause)
         {
             if (isPause)
             {
@@ -198,10 +197,11 @@ public class ICT
                 {
                     action();
                 }
-                catch
+                catch (Exception e)
                 {
+                    Debug.LogException(e);
                 }
-                // Exceptions from the callback are swallowed, so the type-based rescheduling still
+                // Exceptions from the callback are logged, and the type-based rescheduling still
                 // happens.
                 switch (type)
                 {
@@ -223,8 +223,9 @@ public class ICT
                 {
                     end = func();
                 }
-                catch
+                catch (Exception e)
                 {
+                    Debug.LogException(e);
                 }
                 // A false result or a thrown exception restarts the timer whatever the type; only
                 // true ends it.
@@ -254,7 +255,7 @@ public class ICT
         {
             return;
         }
-        if (Enabled && !Paused)
+        if (Enabled && !Paused && !isPause2)
         {
             // Pause2 uses its own flag but shares fix with Pause, so the two pauses must not
             // overlap.

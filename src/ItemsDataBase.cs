@@ -131,7 +131,9 @@ public class ItemsDataBase : MonoBehaviour
 		model.IsEquiped = true;
 		
 		if(model.Type == ItemTypes.Tullet){
-			equipedTullet.IsEquiped = false;
+			if(equipedTullet != null){
+				equipedTullet.IsEquiped = false;
+			}
 			equipedTullet = model;
 			equipedTullet.IsEquiped = true;
 		}

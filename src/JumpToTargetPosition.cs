@@ -75,7 +75,7 @@ public class JumpToTargetPosition : HutongGames.PlayMaker.FsmStateAction
 			// ground on layer mask 1.
 			if (Physics.SphereCast(OldPos,0.2f,Diff.normalized,out Hit,Diff.magnitude,Mask))
 				if (!Hit.collider.isTrigger)　///被地面的inTrigger区域 穿过
-					HitTime = FlightTime + (Hit.distance / Velocity.magnitude);
+					HitTime = FlightTime - Time.deltaTime + (Hit.distance / Velocity.magnitude);
 			FlightTime += Time.deltaTime;
 		}
 	}

@@ -11,7 +11,7 @@ public sealed class MessengerHelper : MonoBehaviour
         DontDestroyOnLoad(gameObject);
     }
 
-    public void OnDisable()
+    public void OnLevelWasLoaded(int level)
     {
         // remove all event references that have been cached to prevent errors on scene change
         Messenger.Cleanup();

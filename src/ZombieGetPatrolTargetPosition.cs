@@ -8,7 +8,7 @@ public class ZombieGetPatrolTargetPosition : HutongGames.PlayMaker.FsmStateActio
 
 	/// <summary>
 	/// Redraws until the target differs from the stored position, so a patrol never picks its
-	/// current point again. With only one patrol target in total this loops forever.
+	/// current point again. A single patrol target is taken again.
 	/// </summary>
 	public override void OnEnter()
 	{
@@ -17,7 +17,7 @@ public class ZombieGetPatrolTargetPosition : HutongGames.PlayMaker.FsmStateActio
 		{
 			patrolTarget = GamingManager.GetRandomPatrolEmemyTarget();
 		}
-		while(storeResult.Value == patrolTarget.position);
+		while(storeResult.Value == patrolTarget.position && GamingManager.Instance.PatrolEnemyTargets.Length > 1);
 		storeResult.Value = patrolTarget.position;
 		Finish ();
 	}

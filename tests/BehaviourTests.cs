@@ -22,6 +22,10 @@ public class BehaviourTests : GameTest
 		Engine.Run(0.6f);
 		Assert.Equal(new[] { "out", "in" }, got);
 		Assert.False(fade.enabled);
+		// A fade that ends covered calls back once.
+		fade.FadeOut(0.5f, () => got.Add("covered"));
+		Engine.Run(1f);
+		Assert.Equal(new[] { "out", "in", "covered" }, got);
 	}
 
 	[Fact]
@@ -44,6 +48,7 @@ public class BehaviourTests : GameTest
 		Assert.Equal(Animator.StringToHash("Base Layer.Start"), cut.SubAnimators[0].stateHash);
 		cut.End();
 		Assert.Equal(Animator.StringToHash("Base Layer.Default"), animator.stateHash);
+		Assert.Equal(Animator.StringToHash("Base Layer.Default"), cut.SubAnimators[0].stateHash);
 	}
 
 	[Fact]
@@ -121,6 +126,14 @@ public class BehaviourTests : GameTest
 		Messenger.Broadcast("Explode");
 		Engine.Run(0.6f);
 		Assert.Equal(2, Particles.transform.childCount);
+		// The kept helper clears the listeners when a scene loads.
+		int heard = 0;
+		Messenger.AddListener("Explode", () => heard++);
+		new GameObject("MessengerHelper").AddComponent<MessengerHelper>();
+		Application.LoadLevel("EmptyScene");
+		Engine.Step();
+		Messenger.Broadcast("Explode");
+		Assert.Equal(0, heard);
 	}
 
 	[Fact]
@@ -250,6 +263,13 @@ public class BehaviourTests : GameTest
 		Assert.Equal(2f, stun.resultStore.Value);
 		fsm.RunAction(new HandlerAttackTarget { target = survivor.gameObject });
 		Assert.Equal(40f, survivor.CurrentHealth);
+		// An owner with no handler skips the attack and finishes.
+		PlayMakerFSM stray = new GameObject("Stray").AddComponent<PlayMakerFSM>();
+		GetHandlerAttackFrequency strayFrequency = new GetHandlerAttackFrequency();
+		HandlerAttackTarget strayAttack = new HandlerAttackTarget { target = survivor.gameObject };
+		stray.RunAction(strayFrequency);
+		stray.RunAction(strayAttack);
+		Assert.True(strayFrequency.Finished && strayAttack.Finished && survivor.CurrentHealth == 40f);
 
 		GetIsAllZombiesDead allDead = new GetIsAllZombiesDead { NotAllDeadEvent = new FsmEvent("NotAllDead") };
 		fsm.RunAction(allDead);
@@ -289,6 +309,10 @@ public class BehaviourTests : GameTest
 		Assert.Equal(new Vector3(0f, 0f, 9f), patrol.storeResult.Value);
 		fsm.RunAction(patrol);
 		Assert.Equal(Vector3.zero, patrol.storeResult.Value);
+		// With one patrol target that target is taken again.
+		level.PatrolEnemyTargets = new[] { level.PatrolEnemyTargets[0] };
+		fsm.RunAction(patrol);
+		Assert.True(patrol.Finished && patrol.storeResult.Value == Vector3.zero);
 	}
 
 	[Fact]

@@ -123,6 +123,8 @@ public class GunTests : GameTest
 	[Fact]
 	public void EquippingABoughtGunMakesItTheOneOfItsType()
 	{
+		// A save with no turret equipped.
+		xDataPrefs.Set("Items", "pt01IsEquiped", false);
 		Open("Map01");
 		Gun(ItemTypes.SecondaryGun, "cfq01").IsPurchased = true;
 		Tap("SelectGuns/Next");
@@ -130,6 +132,10 @@ public class GunTests : GameTest
 		Assert.Equal("cfq01", ItemsDataBase.Instance.GetEquipedGuns()[(int)ItemTypes.SecondaryGun].ID);
 		Assert.False(Gun(ItemTypes.SecondaryGun, "sq01").IsEquiped);
 		Assert.Equal("Equipped", Shown("SelectGuns/Equiped"));
+		Tap("SelectGuns/Tabs/Tullets");
+		Assert.Null(ItemsDataBase.Instance.GetEquipedTullet());
+		Tap("SelectGuns/Equip");
+		Assert.Equal("pt01", ItemsDataBase.Instance.GetEquipedTullet().ID);
 	}
 
 	[Fact]

@@ -40,6 +40,10 @@ public class HelperTests : GameTest
 		Engine.Run(1f);
 		paused.Invoke();
 		Assert.Equal(1, once);
+		paused.Start();
+		Engine.Run(0.3f);
+		paused.Invoke();
+		Assert.Equal(2, once);
 	}
 
 	[Fact]

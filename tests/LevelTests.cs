@@ -76,6 +76,10 @@ public class LevelTests : GameTest
 		Assert.Equal("5", Text("Gaming/Reload/Ammo"));
 		Assert.Equal(3, Zombies().Length);
 		Assert.Equal(3, GamingManager.CharactorsCount);
+		// A zombie put away before its first frame was never counted.
+		GameObject early = UnityEngine.Object.Instantiate(GamingResourceManager.Load<Transform>("Human/Zombie01")).gameObject;
+		early.SetActive(false);
+		Assert.Equal(3, GamingManager.CharactorsCount);
 		Assert.Equal(1, level.TotalWaves);
 	}
 

@@ -40,7 +40,11 @@ namespace UnityEngine
 				foreach (Coroutine co in b.coroutines.ToArray())
 					if (!b.destroyed && b.gameObject.activeInHierarchy && b.coroutines.Contains(co) && Ready(co.waitingOn)) Resume(co);
 			foreach (Behaviour b in LiveBehaviours()) if (b.isActiveAndEnabled && !b.destroyed) Call(b, "LateUpdate", null);
-			foreach (Behaviour b in LiveBehaviours()) if (b.isActiveAndEnabled && !b.destroyed) Call(b, "OnGUI", null);
+			foreach (EventType guiEvent in new[] { EventType.Layout, EventType.Repaint })
+			{
+				Event.current.type = guiEvent;
+				foreach (Behaviour b in LiveBehaviours()) if (b.isActiveAndEnabled && !b.destroyed) Call(b, "OnGUI", null);
+			}
 			foreach (var d in delayedDestroys.Where(d => d.Key <= Time.time).ToArray())
 			{
 				delayedDestroys.Remove(d);

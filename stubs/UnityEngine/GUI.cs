@@ -1,4 +1,5 @@
 // Stand-in for Unity's immediate-mode GUI and Handheld: they keep their settings and draw nothing.
+// Event.current tells which of a frame's GUI events (layout, then repaint) OnGUI runs for.
 namespace UnityEngine
 {
 	public enum AndroidActivityIndicatorStyle
@@ -8,6 +9,18 @@ namespace UnityEngine
 		InversedLarge = 1,
 		Small = 2,
 		InversedSmall = 3
+	}
+
+	public enum EventType
+	{
+		Repaint = 7,
+		Layout = 8
+	}
+
+	public sealed class Event
+	{
+		public static readonly Event current = new Event();
+		public EventType type;
 	}
 
 	public static class GUI
