@@ -97,7 +97,7 @@ public class DailyChallenge : MonoBehaviour
         if (!ok) return;
         // The claim is recorded only when a network time arrives. Offline presses do nothing.
         NetworkTime.Run(datetime => {
-            if (datetime != null) {
+            if (datetime != null && ok) {
                 ReceiveTime = datetime.Value;
                 ReceiveDays++;
 

@@ -85,10 +85,10 @@ public class DailyRewards : MonoBehaviour
 
     public void OnReceive(GameObject go)
     {
-        // Without a one-claim guard, repeated presses before the response arrives each run this
-        // callback. IsNewDay is not checked again here.
+        // IsNewDay is checked again in the callback, so repeated presses before the response
+        // arrives claim the day only once.
         NetworkTime.Run(datetime => {
-            if (datetime != null) {
+            if (datetime != null && IsNewDay) {
                 ReceiveTime = datetime.Value;
                 ReceiveDays++;
                 switch(ReceiveDays)

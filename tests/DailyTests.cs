@@ -76,6 +76,9 @@ public class DailyTests : GameTest
 			// The challenge panel has closed; the day's rewards on the main menu are still there.
 			Tap("MainMenu/Rewards/btnReceive", 0);
 			Assert.True(GameController.PlayerCash == cash + 200 && xDataPrefs.Get<int>("DailyRewards", "ReceiveDays") == 1);
+			// A second claim on the same day gives nothing.
+			Find("MainMenu/Rewards").GetComponent<DailyRewards>().OnReceive(null);
+			Assert.True(GameController.PlayerCash == cash + 200 && xDataPrefs.Get<int>("DailyRewards", "ReceiveDays") == 1);
 
 			// The next day, past day six: day seven gives diamonds and its item.
 			server.Now = Day.AddDays(1);
