@@ -172,14 +172,14 @@ public class UIMessage : MonoBehaviour
     // 移除alert展示事件队列第一个元素。
     private void AlertTweenerOnFinish()
     {
-        //回调
-        if (AlertQueue[0].callBack != null)
-        {
-            AlertQueue[0].callBack();
-        }
         //移除并且显示下一条alert消息
         MessageModel msg = AlertQueue[0];
         AlertQueue.RemoveAt(0);
+        //回调
+        if (msg.callBack != null)
+        {
+            msg.callBack();
+        }
         msg = null;
     }
     #endregion

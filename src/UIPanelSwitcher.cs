@@ -61,9 +61,10 @@ public class UIPanelSwitcher
     public static void AlphaHide(GameObject[] froms, float delay, System.Action onComplete = null)
     {
         UICamera camera = UICamera.current;
+        bool eventSet = false;
         
-        // Inactive entries are skipped. If none are active, no tween starts, and onComplete never
-        // runs.
+        // Inactive entries are skipped. If none are active, no tween starts, and onComplete runs
+        // at once.
         for (int i = froms.Length - 1; i >= 0; i--)
         {
             if (!froms[i].activeInHierarchy)
@@ -77,8 +78,11 @@ public class UIPanelSwitcher
             UITweener tween = TweenAlpha.Begin(froms[i], duration, 0f);
             tween.delay = delay;
 
-            // One handler per active entry, and each handler deactivates all entries and calls
-            // onComplete. With two active panels, onComplete runs twice.
+            // Only the first active entry's tween gets the handler, which deactivates all entries
+            // and calls onComplete, so it runs once however many panels fade out.
+            if (eventSet)
+                continue;
+            eventSet = true;
             EventDelegate.Add(tween.onFinished, () =>
             {
                 if (camera != null)
@@ -96,6 +100,11 @@ public class UIPanelSwitcher
                     onComplete();
                 }
             }, true);
+        }
+
+        if (!eventSet && onComplete != null)
+        {
+            onComplete();
         }
     }
 

@@ -136,6 +136,17 @@ public class HelperTests : GameTest
 		Assert.True(done == 2 && UICamera.current.enabled && !b.activeSelf && a.activeSelf);
 		Assert.Equal(Vector3.zero, a.transform.localPosition);
 		Assert.Equal(-768f, b.transform.localPosition.y);
+
+		// Two panels fade out to one callback, which does not come again when one of them is shown
+		// later; with no panel left to fade out, the target still shows.
+		GameObject c = new GameObject("C");
+		c.AddComponent<UIPanel>();
+		UIPanelSwitcher.AlphaSwitch(new[] { a, c }, b, () => done++);
+		Engine.Run(1.6f);
+		Assert.True(done == 3 && b.activeSelf && !c.activeSelf);
+		UIPanelSwitcher.AlphaSwitch(c, a, () => done++);
+		Engine.Run(1.6f);
+		Assert.True(done == 4 && a.activeSelf);
 	}
 
 	[Fact]

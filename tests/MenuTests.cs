@@ -173,5 +173,11 @@ public class MenuTests : GameTest
 		Tap("Message/Alert/OK");
 		Assert.Equal(new[] { "first", "second" }, closed);
 		Assert.False(Find("Message/Alert").activeSelf);
+
+		// An alert that its predecessor's callback queues is shown in turn.
+		UIMessage.ShowAlert("third", () => UIMessage.ShowAlert("fourth"));
+		Engine.Run(1f);
+		Tap("Message/Alert/OK");
+		Assert.Equal("fourth", Shown("Message/Alert/Label"));
 	}
 }
