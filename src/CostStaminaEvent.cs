@@ -13,6 +13,11 @@ public class CostStaminaEvent : MonoBehaviour {
 		StaminaManager.OnStaminaChangeEvent += OnStaminaChange;
 	}
 
+	void OnDestroy()
+	{
+		StaminaManager.OnStaminaChangeEvent -= OnStaminaChange;
+	}
+
 	void OnStaminaChange(int before,int after)
 	{
 		// Only decreases are shown, e.g. 10 to 7 displays "-3".

@@ -30,6 +30,11 @@ class GameResultUIReviveState : SKState<GameOverUIState>
     public override void end()
     {
         reviveTweener.Play(true);
+        // Leaving the state, e.g. by a revive, stops the countdown; begin() starts it again.
+        if (handler.Active)
+        {
+            handler.Cancel();
+        }
     }
 
     public override void reason()

@@ -111,7 +111,10 @@ public class GamingUIState : UIState
             if(_currentWeaponAmmoCount != value)
             {
                 _currentWeaponAmmoCount = value;
-                bulletCountLabel.text = _currentWeaponAmmoCount.ToString();
+                if(bulletCountLabel != null)
+                {
+                    bulletCountLabel.text = _currentWeaponAmmoCount.ToString();
+                }
             }
         }
     }
@@ -261,9 +264,15 @@ public class GamingUIState : UIState
         var need = GamingManager.CharactorsCount > warningCount;
         var r = UnityEngine.Random.Range(0, 2);
         Xhp03Tween.style = need && r == 0 ? UITweener.Style.PingPong : UITweener.Style.Once;
-        Xhp02Tween.style = need && r == 1 ? UITweener.Style.PingPong : UITweener.Style.Once;
+        if (C4Button != null)
+        {
+            Xhp02Tween.style = need && r == 1 ? UITweener.Style.PingPong : UITweener.Style.Once;
+        }
         Xhp03Tween.Play(need);
-        Xhp02Tween.Play(need);
+        if (C4Button != null)
+        {
+            Xhp02Tween.Play(need);
+        }
         tweenScaleHandler.Cancel();
         if (need)
         {
@@ -306,9 +315,15 @@ public class GamingUIState : UIState
         warningLeft.End();
         warningRight.End();
         GamingManager.OnCharactorsCountChange -= OnCharactorsCountChange;
-        Xhp02Tween.Sample(0, false);
+        if (C4Button != null)
+        {
+            Xhp02Tween.Sample(0, false);
+        }
         Xhp03Tween.Sample(0, false);
-        Xhp02Tween.enabled = false;
+        if (C4Button != null)
+        {
+            Xhp02Tween.enabled = false;
+        }
         Xhp03Tween.enabled = false;
         tweenScaleHandler.Cancel();
 

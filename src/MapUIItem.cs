@@ -13,9 +13,22 @@ public class MapUIItem : AbstractMapUIItem
 
     public override void SetData(GameMapModel m ,System.Action<GameMapModel> onClick)
     {
+        // Stops following the map it showed before, if any.
+        if (mapModel != null)
+        {
+            mapModel.PlayerMap.OnMapValueChanged -= ShowStarts;
+        }
         base.SetData(m,onClick);
         m.PlayerMap.OnMapValueChanged += ShowStarts;
         ShowStarts(m.PlayerMap);
+    }
+
+    private void OnDestroy()
+    {
+        if (mapModel != null)
+        {
+            mapModel.PlayerMap.OnMapValueChanged -= ShowStarts;
+        }
     }
 
     private void ShowStarts(PlayerMapModel pm)

@@ -71,7 +71,7 @@ public class PlanetView : MonoBehaviour
     {
         // Rotation carrying the target's direction from the planet centre onto the direction
         // toward the pawn, so the target ends up facing the pawn.
-        var r = Quaternion.FromToRotation(target.localPosition - planetTransform.localPosition, pawnTransform.position - planetTransform.position);
+        var r = Quaternion.FromToRotation(target.localPosition, pawnTransform.position - planetTransform.position);
         iTween.RotateTo(planetGameObject, iTween.Hash("rotation", r.eulerAngles, "islocal", false, "time", 0.5f, "easetype", iTween.EaseType.easeInOutSine));
 
         // The pawn hops: up to local y 10 in 0.3 seconds, then down to y 5 from 0.35 seconds,

@@ -3,7 +3,7 @@ using UnityEngine;
 public class PlayerWidget : MonoBehaviour
 {
     public UIInput PlayerNameInput;
-    void Start()
+    void Awake()
     {
         if (PlayerNameInput == null)
         {

@@ -520,9 +520,10 @@ public class SelectGunsUIState : UIState
 	private void CaculateDPS(Action OnSuccess)
 	{
 		var recommend = GetRecommandGun();
-		// Equipped guns are indexed by their item type. A warning shows only when the equipped gun
-		// of the recommended type has less DPS than the recommended gun at level 0.
-		if(recommend != null && ItemsDataBase.Instance.GetEquipedGuns()[(int)recommend.Type].DPS <  recommend.DPSLv0){
+		// Equipped guns are indexed by their item type. A warning shows only when no gun of the
+		// recommended type is equipped, or the equipped one has less DPS than the recommended gun
+		// at level 0.
+		if(recommend != null && (ItemsDataBase.Instance.GetEquipedGuns()[(int)recommend.Type] == null || ItemsDataBase.Instance.GetEquipedGuns()[(int)recommend.Type].DPS <  recommend.DPSLv0)){
 			Action onRecommand = ShowRecommandGun;
 			Messenger.Broadcast<string,Action,Action>("2ButtonMessage",Localization.Get(recommend.ID),()=>{
 				OnSuccess();

@@ -17,6 +17,7 @@ public class StaminaSlider : MonoBehaviour
 		// being set.
 		if(stamineCountTween == null || stamineProgressTween == null){
 			Destroy(this);
+			enabled = false;
 		}
 	}
 	// Use this for initialization
