@@ -23,7 +23,7 @@ public class AIShooter : vp_Shooter {
         base.Start();
 
         // Includes inactive children and throws if the prefab holds no MobileHitscanBullet.
-        MobileHitscanBullet mrBullet = ProjectilePrefab.GetComponentsInChildren<MobileHitscanBullet>(true)[0];
+        MobileHitscanBullet bullet = ProjectilePrefab.GetComponentsInChildren<MobileHitscanBullet>(true)[0];
         AITurret turret = GetComponent<AITurret>();
 
         TulletModel turretModel = ItemsDataBase.Instance.GetEquipedTullet();
@@ -32,8 +32,8 @@ public class AIShooter : vp_Shooter {
         // With no equipped turret the prefab keeps its own values.
         if (turretModel != null)
         {
-            mrBullet.Damage = turretModel.CurrentDamage;
-            mrBullet.Range = turretModel.Range;
+            bullet.Damage = turretModel.CurrentDamage;
+            bullet.Range = turretModel.Range;
             turret.ViewRange = turretModel.Range;
             // Shots per minute become seconds between shots, e.g. 120 per minute gives 0.5 s.
             ProjectileFiringRate = 60f / turretModel.FrequencyPerMin;

@@ -11,10 +11,10 @@ public abstract class AbstractToogleSetting : MonoBehaviour {
 		toggle = GetComponentInChildren<UIToggle>();
 		// Toggle labels change only through onChange, so subclasses can block the label swap by
 		// overriding the handler.
-		EventDelegate.Add(toggle.onChange,OnTotorialToggleValueChange);
+		EventDelegate.Add(toggle.onChange,OnToggleValueChange);
 	}
 
-	protected virtual void OnTotorialToggleValueChange()
+	protected virtual void OnToggleValueChange()
 	{
 		trueLabel.cachedGameObject.SetActive(toggle.value);
 		falseLabel.cachedGameObject.SetActive(!toggle.value);

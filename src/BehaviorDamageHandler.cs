@@ -257,8 +257,8 @@ public class BehaviorDamageHandler : MonoBehaviour {
     void OnCollisionEnter(Collision collision) {
         // The damage grows with speed squared. A relative speed of 15 gives 225 × 0.1 = 22.5,
         // which is over the default threshold of 10 and is then multiplied.
-        float speed = collision.relativeVelocity.sqrMagnitude * 0.1f;
-        float realDamage = speed > ImpactDamageThreshold ? speed * ImpactDamageMultiplier : 0;
+        float impact = collision.relativeVelocity.sqrMagnitude * 0.1f;
+        float realDamage = impact > ImpactDamageThreshold ? impact * ImpactDamageMultiplier : 0;
         if (realDamage > 0) {
             Damage(realDamage);
         }

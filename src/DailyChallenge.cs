@@ -15,7 +15,7 @@ public class DailyChallenge : MonoBehaviour
     /// <summary>
     /// Limits a claim to one per enable of the panel. OnReceive clears it after a successful claim.
     /// </summary>
-    bool ok;
+    bool canReceive;
 
     static System.DateTime ReceiveTime
     {
@@ -55,7 +55,7 @@ public class DailyChallenge : MonoBehaviour
 
     void OnEnable()
     {
-        ok = true;
+        canReceive = true;
 
         for (int i = 0; i < days.Count; i++)
         {
@@ -94,10 +94,10 @@ public class DailyChallenge : MonoBehaviour
 
     public void OnReceive()
     {
-        if (!ok) return;
+        if (!canReceive) return;
         // The claim is recorded only when a network time arrives. Offline presses do nothing.
         NetworkTime.Run(datetime => {
-            if (datetime != null && ok) {
+            if (datetime != null && canReceive) {
                 ReceiveTime = datetime.Value;
                 ReceiveDays++;
 
@@ -133,7 +133,7 @@ public class DailyChallenge : MonoBehaviour
 
                 Debug.Log(string.Format("Receive at day {0}|{1}", ReceiveDays, ReceiveTime));
                 RefreshDays();
-                ok = false;
+                canReceive = false;
                 GetComponent<TweenAlpha>().PlayReverse();
             }
         });
@@ -187,7 +187,7 @@ public class DailyChallenge : MonoBehaviour
             {
                 var toMidnight = System.TimeSpan.FromDays(1);
                 // Shows the time left until UTC midnight, e.g. 18:30 UTC shows 05:30:00.
-                time = toMidnight.Subtract(NetworkTime.UtcNow.Value.TimeOfDay).ToString2();
+                time = toMidnight.Subtract(NetworkTime.UtcNow.Value.TimeOfDay).ToHoursMinutesSeconds();
             }
             else
             {

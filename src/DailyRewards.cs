@@ -172,7 +172,7 @@ public class DailyRewards : MonoBehaviour
             {
                 var toMidnight = System.TimeSpan.FromDays(1);
                 // Counts down to UTC midnight from the network time of day.
-                time = toMidnight.Subtract(NetworkTime.UtcNow.Value.TimeOfDay).ToString2();
+                time = toMidnight.Subtract(NetworkTime.UtcNow.Value.TimeOfDay).ToHoursMinutesSeconds();
             }
             else
             {

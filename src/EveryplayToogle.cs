@@ -9,11 +9,11 @@ public class EveryplayToogle : AbstractToogleSetting {
 		this.toggle.value = !GameController.EnableEveryplay;
 	}
 
-	protected override void OnTotorialToggleValueChange ()
+	protected override void OnToggleValueChange ()
 	{
 		// When Everyplay cannot be enabled, neither the labels nor the setting follow the toggle.
 		if(EveryplayManager.CanEnableEveryPlay){
-			base.OnTotorialToggleValueChange ();
+			base.OnToggleValueChange ();
 			GameController.EnableEveryplay = !toggle.value;
 		}
 	}

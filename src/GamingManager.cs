@@ -86,7 +86,7 @@ public class GamingManager : MonoBehaviour
 
 	public static string PassedTimeString
 	{
-		get { return TimeSpan.FromSeconds(PassedTime).ToString2(); }
+		get { return TimeSpan.FromSeconds(PassedTime).ToHoursMinutesSeconds(); }
 	}
 
 	/// <summary>

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 public class GamingStateStartCutScene : Prime31.StateKit.SKState<GamingManager> {
-    private GameObject endStart; 
+    private GameObject startGameObject; 
     public override void onInitialized() {
         base.onInitialized();
     }
@@ -37,14 +37,14 @@ public class GamingStateStartCutScene : Prime31.StateKit.SKState<GamingManager> 
     /// 发送开始游戏事件给所有角色
     /// </summary>
     private void SendStartEventToAllFSM() {
-        if (endStart == null) {
+        if (startGameObject == null) {
             GameObject rGO = GamingResourceManager.Load<GameObject>("Event/Start");
             if (rGO != null) {
-                endStart = Object.Instantiate(rGO) as GameObject;
+                startGameObject = Object.Instantiate(rGO) as GameObject;
             }
         }
         // The start object is created once and reactivated after that. This throws if the resource
         // is missing.
-        endStart.SetActive(true);
+        startGameObject.SetActive(true);
     }
 }

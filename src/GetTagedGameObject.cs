@@ -33,11 +33,11 @@ public class GetTagedGameObject : FsmStateAction
 
                     // Squared distances keep the same order as real distances without a square
                     // root.
-                    float directionToTarget = (ownerTranform.position - potentialTarget.position).sqrMagnitude;
+                    float distanceSqr = (ownerTranform.position - potentialTarget.position).sqrMagnitude;
 
-                    if (directionToTarget < closetDistaceSqr)
+                    if (distanceSqr < closetDistaceSqr)
                     {
-                        closetDistaceSqr = directionToTarget;
+                        closetDistaceSqr = distanceSqr;
                         closetTransform = potentialTarget;
                     }
                 }

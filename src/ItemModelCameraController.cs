@@ -138,12 +138,12 @@ public class ItemModelCameraController : MonoBehaviour
 	void SpawnCurrent (GameObject toSpawn) {
 		modelParentTween.ResetToBeginning();
 		currentShowingModel = Instantiate(toSpawn) as GameObject;
-		Transform transform = currentShowingModel.transform;
+		Transform modelTransform = currentShowingModel.transform;
 		// Parented under the rotating node so the auto-spin and dragging turn it.
-		transform.parent = modelParentTween.cachedTransform;
-		transform.localScale = Vector3.one;
-		transform.localPosition = Vector3.zero;
-		transform.localRotation = Quaternion.identity;
+		modelTransform.parent = modelParentTween.cachedTransform;
+		modelTransform.localScale = Vector3.one;
+		modelTransform.localPosition = Vector3.zero;
+		modelTransform.localRotation = Quaternion.identity;
 		vp_Layer.Set(currentShowingModel, 8, true);
 
 		modelParentTween.enabled = true;

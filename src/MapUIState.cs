@@ -196,7 +196,7 @@ public class MapUIState : UIState
 	{
 		// Shows the data of the first table whose centred object is active, meaning the table that
 		// is visible right now.
-		for (int i = this.centerList.Count, j = 0; j < i; j++) {
+		for (int count = this.centerList.Count, j = 0; j < count; j++) {
 			if (this.centerList [j].centeredObject != null && this.centerList [j].centeredObject.activeInHierarchy) {
 				AbstractMapUIItem item = null;
 				if (this.mapItemsDictionary.TryGetValue (this.centerList [j].centeredObject, out item)) {

@@ -99,15 +99,15 @@ public class PlayerInfoWidget : MonoBehaviour
     {
         // Speed 10 per second, capped at 2 s by TweenLong. Changes under 10 and a speed of 0 both
         // show at once.
-        long i = tween ? 10 : 0;
+        long speed = tween ? 10 : 0;
         if (Cash.activeInHierarchy)
         {
-            TweenLong.Begin(Cash, i, (long)CurrentCash);
+            TweenLong.Begin(Cash, speed, (long)CurrentCash);
         }
 
         if (Diamond.activeInHierarchy)
         {
-            TweenLong.Begin(Diamond, i, (long)CurenmtDiamond);
+            TweenLong.Begin(Diamond, speed, (long)CurenmtDiamond);
         }
     }
 
@@ -117,14 +117,14 @@ public class PlayerInfoWidget : MonoBehaviour
         {
             // The bar spans this level's threshold to the next. E.g. thresholds 200 and 300 with
             // 250 exp give 0.5 and the label "250/300".
-            uint currentLevelnextNeedExp = GameController.LevelExp(CurrentLevel);
+            uint minExp = GameController.LevelExp(CurrentLevel);
             uint maxExp = GameController.LevelExp(CurrentLevel + 1);
 
             float percentage = 0;
             uint labelNum = 0;
             if (CurrentLevel == GameController.PlayerLevel)
             {
-                percentage = (float)(CurrentExp - currentLevelnextNeedExp) / (float)(maxExp - currentLevelnextNeedExp);
+                percentage = (float)(CurrentExp - minExp) / (float)(maxExp - minExp);
                 labelNum = CurrentExp;
             }
             else if (CurrentLevel < GameController.PlayerLevel)
@@ -136,14 +136,14 @@ public class PlayerInfoWidget : MonoBehaviour
             else
             {
                 percentage = 0;
-                labelNum = currentLevelnextNeedExp;
+                labelNum = minExp;
             }
 
-            float i = tween ? 1f : 0f;
-            var tp = TweenProgress.Begin(Exp, i, percentage);
+            float duration = tween ? 1f : 0f;
+            var tp = TweenProgress.Begin(Exp, duration, percentage);
 
 
-            TweenLong.Begin(ExpLabel, i, labelNum, "{0}/" + maxExp);
+            TweenLong.Begin(ExpLabel, duration, labelNum, "{0}/" + maxExp);
 
 
             // While the shown level trails the player's, the bar fills, then the level steps up

@@ -117,8 +117,8 @@ public class ReviewsView : MonoBehaviour {
 		return true;
 	}
 
-	private void OnCallBack(UIMessage.ConformEnum index) {		
-		if (index==UIMessage.ConformEnum.OK) {
+	private void OnCallBack(UIMessage.ConformEnum result) {		
+		if (result==UIMessage.ConformEnum.OK) {
 			flag = 1;
 			time =string.Empty;
 			Application.OpenURL("http://play.google.com/store/apps/details?id="+BundleIdentifier);
@@ -126,7 +126,7 @@ public class ReviewsView : MonoBehaviour {
 				if (_onComplete!=null) _onComplete();
 			},false);
 		} else {
-			if (index==UIMessage.ConformEnum.Cancel) {
+			if (result==UIMessage.ConformEnum.Cancel) {
 				flag = OneOff?1:0;
 				time =string.Empty;
 			} else {

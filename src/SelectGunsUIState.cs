@@ -376,17 +376,17 @@ public class SelectGunsUIState : UIState
 		((ItemsStateInterface)this.StateMachine.currentState).ShowNextItem();
 	}
 
-	private bool ctsr;
+	private bool sniperRifleTabInitialized;
 	public void ChangToSniperRifle()
 	{
 		// The first call on each tab only sets its flag and skips logging, so the toggle's initial
 		// setup is not counted as a user tab choice.
-		if(ctsr && UIToggle.current.value){
+		if(sniperRifleTabInitialized && UIToggle.current.value){
 			Flurry.logEvent("Select Guns UI Tab",new Dictionary<string, string>(){
 				{"Tab Name","Sniper Rifle"}
 			});
 		}else{
-			ctsr = true;
+			sniperRifleTabInitialized = true;
 		}
 		this.ShowEquiped = false;
 		if(UIToggle.current.value)
@@ -395,15 +395,15 @@ public class SelectGunsUIState : UIState
 		}
 	}
 
-	private bool ctsg;
+	private bool secondaryGunTabInitialized;
 	public void ChangToSecondaryGun()
 	{
-		if(ctsg && UIToggle.current.value){
+		if(secondaryGunTabInitialized && UIToggle.current.value){
 			Flurry.logEvent("Select Guns UI Tab",new Dictionary<string, string>(){
 				{"Tab Name","Secondary Gun"}
 			});
 		}else{
-			ctsg = true;
+			secondaryGunTabInitialized = true;
 		}
 		this.ShowEquiped = false;
 		if(UIToggle.current.value && StateMachine != null)
@@ -412,15 +412,15 @@ public class SelectGunsUIState : UIState
 		}
 	}
 
-	private bool ctrpg;
+	private bool rpgTabInitialized;
 	public void ChangToRPG()
 	{
-		if(ctrpg && UIToggle.current.value){
+		if(rpgTabInitialized && UIToggle.current.value){
 			Flurry.logEvent("Select Guns UI Tab",new Dictionary<string, string>(){
 				{"Tab Name","RPG"}
 			});
 		}else{
-			ctrpg = true;
+			rpgTabInitialized = true;
 		}
 		this.ShowEquiped = false;
 		if(UIToggle.current.value)
@@ -429,15 +429,15 @@ public class SelectGunsUIState : UIState
 		}
 	}
 
-	private bool ctt;
+	private bool tulletTabInitialized;
 	public void ChangToTullet()
 	{
-		if(ctt && UIToggle.current.value){
+		if(tulletTabInitialized && UIToggle.current.value){
 			Flurry.logEvent("Select Guns UI Tab",new Dictionary<string, string>(){
 				{"Tab Name","Tullet"}
 			});
 		}else{
-			ctt = true;
+			tulletTabInitialized = true;
 		}
 		if(UIToggle.current.value)
 		{
@@ -445,15 +445,15 @@ public class SelectGunsUIState : UIState
 		}
 	}
 
-	private bool cti;
+	private bool itemsTabInitialized;
 	public void ChangToItems()
 	{
-		if(cti && UIToggle.current.value){
+		if(itemsTabInitialized && UIToggle.current.value){
 			Flurry.logEvent("Select Guns UI Tab",new Dictionary<string, string>(){
 				{"Tab Name","Item"}
 			});
 		}else{
-			cti = true;
+			itemsTabInitialized = true;
 		}
 		if(UIToggle.current.value)
 		{

@@ -87,8 +87,8 @@ public class StaminaManager : MonoBehaviour
 			
             // Time until full: the current point's remaining seconds plus whole periods for the
             // rest. Example: stamina 7 with 300 s left gives 300 + 2*1200 = 2700 s from now.
-            DateTime eng = DateTime.Now.AddSeconds(SecondsLeft + Mathf.Clamp(MAX_STAMINA - Stamina - 1, 0, MAX_STAMINA) * STAMINE_RECOVERY_TIME_IN_SECONDS);
-                            NotificationManager.Instance.NotificationMessage(Localization.Get("msg-push-engery-full"), eng, false);
+            DateTime fullTime = DateTime.Now.AddSeconds(SecondsLeft + Mathf.Clamp(MAX_STAMINA - Stamina - 1, 0, MAX_STAMINA) * STAMINE_RECOVERY_TIME_IN_SECONDS);
+                            NotificationManager.Instance.NotificationMessage(Localization.Get("msg-push-engery-full"), fullTime, false);
 
 			// make sure if this notification only send out once.
 			isSendNotification = true;
@@ -131,11 +131,11 @@ public class StaminaManager : MonoBehaviour
 			StaminaStartingRecoveryTime = new DateTime(storedStartingTimeTicks);	
 
 			// provide free stamina if runtime is longer than stamina recovery time span
-            WaitUntilNetworkTime();
+            RecoverElapsedStamina();
         }
 	}
 
-	void WaitUntilNetworkTime()
+	void RecoverElapsedStamina()
 	{
 		TimeSpan span = DateTime.UtcNow - StaminaStartingRecoveryTime;
 		

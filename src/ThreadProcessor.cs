@@ -44,9 +44,9 @@ public class ThreadProcessor<T> : IThreadProcessor<T> where T : class
 
 			// Copies t into fresh locals so each lambda captures its own slice, not the shared
 			// loop variable.
-			int start = t;
+			int slice = t;
 			int limit = toProcess;
-			Thread thread = new Thread( new ThreadStart(() => ThreadProcessor<T>.Action(items, start * itemsPerThread, limit, action)));
+			Thread thread = new Thread( new ThreadStart(() => ThreadProcessor<T>.ProcessSlice(items, slice * itemsPerThread, limit, action)));
 			
 			threads.Add(thread);
 			thread.Start();
@@ -63,7 +63,7 @@ public class ThreadProcessor<T> : IThreadProcessor<T> where T : class
 		}
 	}
 	
-	static void Action (List<T> items, int start, int limit, System.Action<T> action)
+	static void ProcessSlice (List<T> items, int start, int limit, System.Action<T> action)
 	{
 		for( int i = start; i < start + limit; ++i)
 		{

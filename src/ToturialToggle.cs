@@ -8,9 +8,9 @@ public class ToturialToggle : AbstractToogleSetting {
         toggle.value = !GameController.ShowToturial;
 	}
 
-    protected override void OnTotorialToggleValueChange()
+    protected override void OnToggleValueChange()
     {
-        base.OnTotorialToggleValueChange();
+        base.OnToggleValueChange();
         GameController.ShowToturial = !toggle.value;
     }
 }

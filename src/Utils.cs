@@ -22,7 +22,7 @@ public static class Utils
 	/// <summary>
 	/// hh:mm:ss, e.g. 5 hours 30 minutes gives "05:30:00".
 	/// </summary>
-	public static string ToString2(this TimeSpan span)
+	public static string ToHoursMinutesSeconds(this TimeSpan span)
 	{
 		return string.Format("{0:00}:{1:00}:{2:00}", (int)span.TotalHours, span.Minutes, span.Seconds);
 	}

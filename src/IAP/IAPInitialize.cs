@@ -319,13 +319,13 @@ namespace IAP
                 instance = this;
 
                 //Setup OpenIAB
-                GameObject oieo = new GameObject("OpenIABEventManager");
-                oieo.AddComponent<OpenIABEventManager>();
-                oieo.transform.parent = transform;
+                GameObject eventManager = new GameObject("OpenIABEventManager");
+                eventManager.AddComponent<OpenIABEventManager>();
+                eventManager.transform.parent = transform;
 
-                GameObject ceo = new GameObject("PayPlugin");
-                ceo.AddComponent<com.belranex.egame.PayPlugin>();
-                ceo.transform.parent = transform;
+                GameObject payPlugin = new GameObject("PayPlugin");
+                payPlugin.AddComponent<com.belranex.egame.PayPlugin>();
+                payPlugin.transform.parent = transform;
             }
             else
             {
