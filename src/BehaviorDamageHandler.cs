@@ -119,8 +119,7 @@ public class BehaviorDamageHandler : MonoBehaviour {
             if (agent != null) {
                 // The speed scales to a priority. For example, speed 4.3 gives 0 and speed 2.15
                 // gives 50, so faster agents get a lower value. Speeds above 4.3 go negative.
-                int value = 100 - Mathf.RoundToInt(100 * (move.MoveSpeed / 4.3f));
-                agent.avoidancePriority = value;
+                agent.avoidancePriority = 100 - Mathf.RoundToInt(100 * (move.MoveSpeed / 4.3f));
                 agent.speed = move.MoveSpeed;
                 agent.angularSpeed = move.RotationSpeed;
             }

@@ -36,12 +36,8 @@ public class CaculateGunProperties {
     /// <param name="gunLevel">Gun level.</param>
     /// <param name="baseFrequencyPerMin">Base frequency per minute.</param>
     public static float CaculateTulletFrequencyPerMin(int gunLevel, float baseFrequencyPerMin) {
-        float result = 0f;
-
         // Linear in level: base 600 per minute at level 5 gives 650.
-        result = baseFrequencyPerMin + gunLevel * 10;
-
-        return result;
+        return baseFrequencyPerMin + gunLevel * 10;
     }
 
     /// <summary>
@@ -108,13 +104,9 @@ public class CaculateGunProperties {
     /// <param name="currentGunLevel">Current gun level.</param>
     /// <param name="upgradeParameter">Upgrade parameter.</param>
     public static int CaculateUpgradeProce(int currentGunLevel, float upgradeParameter) {
-        int result = 0;
-
         // The parameter is divided by 10, matching the 0.1 factor. Example: parameter 5 at level 2
         // gives 100 * 1.5 * 9 = 1350.
-        result = Mathf.RoundToInt(100f * (1f + upgradeParameter / 10f) * Mathf.Pow(1 + currentGunLevel, 2));
-
-        return result;
+        return Mathf.RoundToInt(100f * (1f + upgradeParameter / 10f) * Mathf.Pow(1 + currentGunLevel, 2));
 
     }
 }

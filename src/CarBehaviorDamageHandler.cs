@@ -12,7 +12,6 @@ public class CarBehaviorDamageHandler : DefenceBuildingBehaviorDamageHandler {
             NavMeshAgent agent = GetComponent<NavMeshAgent>();
 
             if (agent != null) {
-                int value = 100 - Mathf.RoundToInt(100 * (move.MoveSpeed / 4.2f));
                 // Priority 0 is the highest, so other agents avoid the car rather than the car
                 // avoiding them.
                 agent.avoidancePriority = 0;

@@ -23,7 +23,7 @@ public class CostStaminaEvent : MonoBehaviour {
 		// Only decreases are shown, e.g. 10 to 7 displays "-3".
 		if(before>after)
 		{
-			StaminaCostLabel.text = string.Format("-{0}",before-(int)after);
+			StaminaCostLabel.text = string.Format("-{0}",before-after);
 			GameObject.SetActive(true);
 			// Each tweener is rewound before playing so a repeated cost restarts the animation.
 			for(int i=tweeners.Length-1;i>=0;i--)

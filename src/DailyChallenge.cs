@@ -185,9 +185,8 @@ public class DailyChallenge : MonoBehaviour
         {
             if (NetworkTime.UtcNow.HasValue)
             {
-                var toMidnight = System.TimeSpan.FromDays(1);
                 // Shows the time left until UTC midnight, e.g. 18:30 UTC shows 05:30:00.
-                time = toMidnight.Subtract(NetworkTime.UtcNow.Value.TimeOfDay).ToHoursMinutesSeconds();
+                time = System.TimeSpan.FromDays(1).Subtract(NetworkTime.UtcNow.Value.TimeOfDay).ToHoursMinutesSeconds();
             }
             else
             {

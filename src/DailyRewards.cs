@@ -170,9 +170,8 @@ public class DailyRewards : MonoBehaviour
         {
             if (NetworkTime.UtcNow.HasValue)
             {
-                var toMidnight = System.TimeSpan.FromDays(1);
                 // Counts down to UTC midnight from the network time of day.
-                time = toMidnight.Subtract(NetworkTime.UtcNow.Value.TimeOfDay).ToHoursMinutesSeconds();
+                time = System.TimeSpan.FromDays(1).Subtract(NetworkTime.UtcNow.Value.TimeOfDay).ToHoursMinutesSeconds();
             }
             else
             {

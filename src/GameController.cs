@@ -46,10 +46,9 @@ public static class GameController {
 
 						
 						showToturial=xDataPrefs.Get<bool> ("UserDocument", "ShowToturial",true);
-						int quality = 1;
 						// Goes through the Quality setter so the device quality level is applied
 						// at startup; the field starts at -1 so the setter sees a change.
-						Quality= xDataPrefs.Get<int> ("UserDocument", "Quality",quality);
+						Quality= xDataPrefs.Get<int> ("UserDocument", "Quality",1);
 
 
 						enableEveryplay=xDataPrefs.Get<bool> ("UserDocument", "EnableEveryPlay",enableEveryplay);
@@ -257,10 +256,9 @@ public static class GameController {
 								PlusOrMinusPlayerDiamond (giftDiamond);
 						}, true);
 
-						string FlurryEvent_Upgrade = "Upgrade";
 						var params_flurry = new Dictionary<string, string> ();
 						params_flurry.Add ("Player Level", PlayerLevel.ToString ());
-						Flurry.logEvent (FlurryEvent_Upgrade, params_flurry);
+						Flurry.logEvent ("Upgrade", params_flurry);
 				}
 	}
 
@@ -347,8 +345,7 @@ public static class GameController {
 		Array array = Enum.GetValues(typeof(GameMap));
 		// Range's upper bound is exclusive and Length-1 is passed, so the last enum value is never
 		// picked.
-		GameMap map=(GameMap)(int)array.GetValue(UnityEngine.Random.Range(0,array.Length-1));
-		return map;
+		return (GameMap)array.GetValue(UnityEngine.Random.Range(0,array.Length-1));
 	}
 
 

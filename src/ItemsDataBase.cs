@@ -109,8 +109,7 @@ public class ItemsDataBase : MonoBehaviour
 	public GunModel[] GetEquipedGuns(){
 		for (int i = 0; i < equipedGuns.Length; i++) {
 			if(equipedGuns[i] == null){
-				ItemTypes itemType = (ItemTypes)i;
-				GetAllGunsByType(itemType);
+				GetAllGunsByType((ItemTypes)i);
 			}
 		}
 		return equipedGuns;

@@ -113,7 +113,7 @@ public class MapUIState : UIState
         if (SubStateMachine != null)
         {
             // Restarts the sub-state after 0.1 seconds rather than immediately.
-            vp_Timer.In(0.1f, (vp_Timer.Callback)SubStateMachine.currentState.begin);
+            vp_Timer.In(0.1f, SubStateMachine.currentState.begin);
         }
 	}
 

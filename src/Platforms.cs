@@ -23,8 +23,6 @@ public class Platforms : MonoBehaviour {
   	public bool autoDestory = false;
     public List<Platform> platforms;
     
-  	static System.Func<Platform, bool> hz;
-
 	/// <summary>
 	/// Fixed list for this build: Unknown, Android and ChinaTelecom all count as current.
 	/// </summary>

@@ -15,8 +15,7 @@ public class PlayerWidget : MonoBehaviour
 
     void OnEnable()
     {
-        var name = GameController.PlayerName;
-        PlayerNameInput.value = name;
+        PlayerNameInput.value = GameController.PlayerName;
     }
 
     void PlayrNameOnChange()

@@ -13,10 +13,7 @@ public class ReviewsView : MonoBehaviour {
 	#region public 属性
 	public string DeveloperURL {
 		get { 
-			string url = string.Empty;
-			url = "https://play.google.com/store/apps/developer?id=Example+Studio&hl=en";
-			
-			return url;
+			return "https://play.google.com/store/apps/developer?id=Example+Studio&hl=en";
 		}
 	}
 	#endregion

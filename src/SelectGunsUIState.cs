@@ -524,14 +524,13 @@ public class SelectGunsUIState : UIState
 		// recommended type is equipped, or the equipped one has less DPS than the recommended gun
 		// at level 0.
 		if(recommend != null && (ItemsDataBase.Instance.GetEquipedGuns()[(int)recommend.Type] == null || ItemsDataBase.Instance.GetEquipedGuns()[(int)recommend.Type].DPS <  recommend.DPSLv0)){
-			Action onRecommand = ShowRecommandGun;
 			Messenger.Broadcast<string,Action,Action>("2ButtonMessage",Localization.Get(recommend.ID),()=>{
 				OnSuccess();
 				Flurry.logEvent("Tips: difficult",new Dictionary<string, string>(){
 					{"User Choose","Take challenges"}
 				});
 			},()=>{
-				onRecommand();
+				ShowRecommandGun();
 				Flurry.logEvent("Tips: difficult",new Dictionary<string, string>(){
 					{"User Choose","Buy weapon"}
 				});
@@ -578,7 +577,6 @@ public class SelectGunsUIState : UIState
 	public void ShowGunByID(string id,bool equipThis = false){
 		// RecommandGun is set only while the tab state begins and is cleared again afterwards, so
 		// the gun states can read it only during this call.
-		RecommandGun = null;
 		RecommandGun = GetGun(id);
 		if(RecommandGun != null){
 			switch (RecommandGun.Type) {

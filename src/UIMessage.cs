@@ -79,9 +79,7 @@ public class UIMessage : MonoBehaviour
         {
             DropDownMessagePanel.cachedGameObject.SetActive(true);
             MessageModel message = DropDownMessageQueue[0];
-            string msg = message.msg;
-
-            DropDownMessageLabel.text = msg;
+            DropDownMessageLabel.text = message.msg;
             // Reset before Play so a reused tweener starts from its first frame for every queued
             // message.
             DropDownMessageTweener.ResetToBeginning();
@@ -101,9 +99,7 @@ public class UIMessage : MonoBehaviour
         // the next message when the panel is inactive.
         DropDownMessagePanel.cachedGameObject.SetActive(false);
         //移除并且显示下一条alert消息
-        MessageModel msg = DropDownMessageQueue[0];
         DropDownMessageQueue.RemoveAt(0);
-        msg = null;
     }
 
     #endregion
@@ -153,8 +149,7 @@ public class UIMessage : MonoBehaviour
         if (AlertQueue.Count > 0)
         {
             MessageModel message = AlertQueue[0];
-            string msg = message.msg;
-            AlertLabel.text = msg;
+            AlertLabel.text = message.msg;
             UIPanelSwitcher.AlphaShow(Alert);
             NGUITools.PlaySound(alertAudio);
         }
@@ -180,7 +175,6 @@ public class UIMessage : MonoBehaviour
         {
             msg.callBack();
         }
-        msg = null;
     }
     #endregion
 
@@ -270,12 +264,10 @@ public class UIMessage : MonoBehaviour
         if (ConformQueue.Count > 0)
         {
             MessageModel message = ConformQueue[0];
-            string msg = message.msg;
-            
-            // Button captions are always treated as localization keys, unlike msg.
+            // Button captions are always treated as localization keys, unlike the message.
             OKLabel.text = Localization.Get(message.OKLabel);
             CancelLabel.text = Localization.Get(message.CancelLabel);
-            ConformLabel.text = msg;
+            ConformLabel.text = message.msg;
             UIPanelSwitcher.AlphaShow(Conform);
             NGUITools.PlaySound(conformAudio);
         }
@@ -285,9 +277,7 @@ public class UIMessage : MonoBehaviour
     private void ConformTweenerOnFinish()
     {
         //移除并且显示下一条alert消息
-        MessageModel msg = ConformQueue[0];
         ConformQueue.RemoveAt(0);
-        msg = null;
     }
     //Conform的确认按钮OnClick相应事件。
     public void OnConform()
@@ -389,11 +379,9 @@ public class UIMessage : MonoBehaviour
         if (WemonConformQueue.Count > 0)
         {
             MessageModel message = WemonConformQueue[0];
-            string msg = message.msg;
-
             WemonOKLabel.text = Localization.Get(message.OKLabel);
             WemonCancelLabel.text = Localization.Get(message.CancelLabel);
-            WemonConformLabel.text = msg;
+            WemonConformLabel.text = message.msg;
             UIPanelSwitcher.AlphaShow(WemonConform);
             // Reuses the Conform sound; this panel has no clip of its own.
             NGUITools.PlaySound(conformAudio);
@@ -404,9 +392,7 @@ public class UIMessage : MonoBehaviour
     private void WemonConformTweenerOnFinish()
     {
         //移除并且显示下一条alert消息
-        MessageModel msg = WemonConformQueue[0];
         WemonConformQueue.RemoveAt(0);
-        msg = null;
     }
     //Conform的确认按钮OnClick相应事件。
     public void OnWemonConform()

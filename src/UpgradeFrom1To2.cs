@@ -48,7 +48,6 @@ public class UpgradeFrom1To2
 			// appears in both, the "Items" value is written last and wins.
 			xDataPrefs.Set("Items",kv.Key,kv.Value);
 		}
-		map = null;
 		map = xDataPrefs2.GetKeyValues("Items");
 		foreach (var kv in map) {
 			xDataPrefs.Set("Items",kv.Key,kv.Value);
