@@ -13,7 +13,7 @@ public class JumpToTargetPosition : HutongGames.PlayMaker.FsmStateAction
 	public HutongGames.PlayMaker.FsmEvent OnReachGround;
 
 	private Vector3 Velocity = Vector3.zero;
-	private Vector3 StartPos = new Vector3 (0, 0, 0);
+	private Vector3 StartPos = Vector3.zero;
 	private float Duration;
 	private float FlightTime;
 	private float HitTime;

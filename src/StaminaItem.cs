@@ -5,8 +5,7 @@ public class StaminaItem : MonoBehaviour {
 	public UILabel PriceLabel;
 	// Use this for initialization
 	void Start () {
-		// The price shown is fixed in code and is not read from the stamina purchase.
-		PriceLabel.text = 180.ToString();
+		PriceLabel.text = StaminaManager.STAMINE_DIAMOND_PRICE.ToString();
 	}
 	
 	void OnClick () {
